@@ -1,0 +1,18 @@
+using UnityEngine;
+using ArabicSupport;
+
+public class SetArabicTextExample : MonoBehaviour {
+	public string text;
+	public bool tash;
+
+	// Use this for initialization
+	void Start () {
+		// Shaped once at start with tashkeel and Hindu digits enabled.
+		gameObject.GetComponent<GUIText>().text = ArabicFixer.Fix(text, true, true);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
