@@ -101,7 +101,7 @@ public class Menu46 : MonoBehaviour {
                 }
             }
             Debug.Log("ugui_Leve0_Menu46_处理成功");
-            bradaTia.gm__0.lz_gmst_SendMessageToJava("999", base.gameObject.name, "null");
+            bradaTia.gm__2.lz_gmst_SendMessageToJava("999", base.gameObject.name, "null");
         }catch {
             Debug.Log("ugui_Leve0_Menu46_处理失败");
         }
@@ -462,7 +462,7 @@ public class Menu46 : MonoBehaviour {
 	/// </summary>
 	public void onClickPlay(){
         if (UnityEngine.Random.Range(1,3)==1) {
-            bradaTia.gm__0.lz_gmst_SendMessageToJava("100", base.gameObject.name, "null");
+            bradaTia.gm__2.lz_gmst_SendMessageToJava("100", base.gameObject.name, "null");
         }
         loadingLevel.allowSceneActivation = true;
         loadingLevel = null;

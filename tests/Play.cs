@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Tests share static state (Config, the stand-in's world): they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A fresh start of the game for each test: the stand-in's world, and the game's statics as they
+// were before any test ran.
+public abstract class Play
+{
+	static readonly Dictionary<FieldInfo, object> launch = typeof(Config).Assembly.GetTypes()
+		.Where(t => !t.IsGenericTypeDefinition && !t.Name.Contains("<") && !(t.Namespace ?? string.Empty).StartsWith("UnityEngine"))
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.ToDictionary(f => f, f => f.GetValue(null));
+
+	protected Play()
+	{
+		Host.Reset();
+		foreach (KeyValuePair<FieldInfo, object> field in launch) field.Key.SetValue(null, field.Value);
+	}
+
+	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	protected static bool Drawn(string text) { return Host.Gui.Any(d => d.text == text); }
+}
