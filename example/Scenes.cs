@@ -217,6 +217,7 @@ public static class Scenes
 	static void FreeFlight(int map)
 	{
 		Shared(true, map, new Vector3(0, 5, 0));
+		Obj("GarageAnalytics").AddComponent<GarageAnalytics>();
 		Obj("ManageQuality").AddComponent<ManageQuality>();
 		Obj("ManageObject").AddComponent<ManageObject>();
 		ToolBoard tool = Obj("ToolBoard").AddComponent<ToolBoard>();
