@@ -109,7 +109,7 @@ public class ManageQuality : MonoBehaviour {
 		Anisotropic = true ;
 		if(i < 0.5f)
 		{
-			Anisotropic = true ;
+			Anisotropic = false ;
 		}
 		
 		foreach(Terrain item in allTerrain)

@@ -20,6 +20,7 @@ public abstract class Play
 
 	protected Play()
 	{
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Host.Reset();
 		foreach (KeyValuePair<FieldInfo, object> field in launch) field.Key.SetValue(null, field.Value);
 	}

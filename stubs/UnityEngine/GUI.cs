@@ -88,7 +88,7 @@ namespace UnityEngine
 		}
 
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, null, image, null); }
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { Record("Texture", position, null, image, null); }
+		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { Record("Texture", position, null, image, null); Host.Gui[Host.Gui.Count - 1].texCoords = texCoords; }
 	}
 
 	public static class GUIUtility

@@ -20,6 +20,7 @@ namespace UnityEngine
 			public string text;
 			public Texture texture;
 			public string style;
+			public Rect texCoords;
 			public override string ToString() { return kind + " " + rect + (text != null ? " \"" + text + "\"" : string.Empty); }
 		}
 
