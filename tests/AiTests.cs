@@ -15,12 +15,8 @@ public class AiTests : Play
 
 	static void Map(Action design = null)
 	{
-		PlayerPrefs.SetInt("tutorial", 0);
-		Scenes.Start("Menu");
+		OpenMap(design);
 		Host.Step();
-		Host.SceneLoader = s => { Scenes.Build(s); design?.Invoke(); };
-		Application.LoadLevel("FreeFlight1");
-		Host.Steps(2);
 	}
 
 	static T Launch<T>(int id, Action design = null) where T : NoescapeMain
@@ -31,7 +27,7 @@ public class AiTests : Play
 
 	static T Enter<T>(int id) where T : NoescapeMain
 	{
-		GameObject.Find("Mission" + id).SendMessage("OnTriggerEnter", Find<Collider>("Player"));
+		EnterMarker(id);
 		Host.Run(2.1f);
 		Scenes.Click("btGoMission");
 		Host.Step();

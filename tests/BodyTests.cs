@@ -7,11 +7,7 @@ public class BodyTests : Play
 {
 	static GameObject Map()
 	{
-		PlayerPrefs.SetInt("tutorial", 0);
-		Scenes.Start("Menu");
-		Host.Step();
-		Application.LoadLevel("FreeFlight1");
-		Host.Step();
+		OpenMap();
 		return GameObject.Find("Player");
 	}
 
@@ -287,7 +283,7 @@ public class BodyTests : Play
 		Config.DistanceKM = 12.5f;
 		Config.MaxSpeed = 80f;
 		Find<ToolBoard>("ToolBoard").FillFuelCL = 300f;
-		Host.Click(new Vector2(10, Screen.height - 10));
+		PauseButton();
 		Assert.NotNull(GameObject.Find("PauseUI"));
 		Assert.Equal(12.5f, PlayerPrefs.GetFloat("distancekm"));
 		Assert.Equal(80f, PlayerPrefs.GetFloat("maxspeed"));

@@ -18,8 +18,6 @@ public class GarageTests : Play
 
 	static void Next() { Scenes.Click("btNext"); Host.Run(0.3f); }
 
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
-
 	static bool Logged(string text) { return Host.Log.Any(l => l.Contains(text)); }
 
 	[Fact]

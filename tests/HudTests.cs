@@ -6,30 +6,25 @@ public class HudTests : Play
 {
 	static Write Map(int lefthand = 0)
 	{
-		PlayerPrefs.SetInt("tutorial", 0);
 		PlayerPrefs.SetInt("lefthand", lefthand);
-		Scenes.Start("Menu");
-		Host.Step();
-		Application.LoadLevel("FreeFlight1");
-		Host.Steps(3);
+		OpenMap();
+		Host.Steps(2);
 		return Find<Write>("Main Camera");
 	}
 
 	static void Launch(int id)
 	{
-		GameObject.Find("Mission" + id).SendMessage("OnTriggerEnter", Find<Collider>("Player"));
+		EnterMarker(id);
 		Host.Run(6.5f);
 		Scenes.Click("btGoMission");
 		Host.Step();
 	}
 
-	static void Pause() { Host.Click(new Vector2(10, Screen.height - 10)); }
-
 	static void ClickMap() { Host.Click(new Vector2(Screen.width - 5, Screen.height - 5)); Host.Run(0.2f); }
 
 	static Host.Drawn Label(string text) { return Host.Gui.Single(d => d.text == text); }
 
-	static int Shown(string texture) { return Host.Gui.Count(d => d.texture?.name == texture); }
+	static int Textures(string texture) { return Host.Gui.Count(d => d.texture?.name == texture); }
 
 	static Rect Inset(string name) { return Find<GUITexture>(name).pixelInset; }
 
@@ -37,11 +32,11 @@ public class HudTests : Play
 	public void PauseButtonPausesAndResumesPlay()
 	{
 		Map();
-		Pause();
+		PauseButton();
 		Assert.Equal(Config.stepPause, Config.Step);
 		Assert.NotNull(GameObject.Find("PauseUI"));
 		Assert.True(Drawn("PAUSE"));
-		Pause();
+		PauseButton();
 		Assert.Equal(Config.stepInGameButNotReady, Config.Step);
 		Assert.Null(GameObject.Find("DialogCanvas"));
 		Assert.False(Drawn("PAUSE"));
@@ -54,7 +49,7 @@ public class HudTests : Play
 		Launch(2);
 		Find<HelicopterController>("Player").StartAir();
 		write.ecrireTopLeft("Go", 0, false);
-		Pause();
+		PauseButton();
 		Assert.True(Drawn("PAUSE : Mission"));
 		Scenes.Click("btResume");
 		Host.Step();
@@ -89,9 +84,9 @@ public class HudTests : Play
 		write.hasFailedExplication = true;
 		write.failedExplication = "Too slow";
 		write.ecrireMission("Failed", 1);
-		Pause();
+		PauseButton();
 		Assert.Equal(new[] { "PAUSE : Mission" }, Texts());
-		Pause();
+		PauseButton();
 		Assert.Equal(new[] { "Intro" }, Texts());
 		Host.Run(0.5f);
 		Assert.Equal(new[] { "Failed\nToo slow" }, Texts());
@@ -216,7 +211,7 @@ public class HudTests : Play
 		ClickMap();
 		Launch(2);
 		ClickMap();
-		Assert.Equal(0, Shown("map1"));
+		Assert.Equal(0, Textures("map1"));
 		Assert.Null(GameObject.Find("GarageButton"));
 	}
 

@@ -21,8 +21,6 @@ public class MenuTests : Play
 		return Menu();
 	}
 
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
-
 	static void Escape() { Host.PressKey(KeyCode.Escape); }
 
 	static void Reload()

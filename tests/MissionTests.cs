@@ -6,10 +6,9 @@ public class MissionTests : Play
 {
 	static ManageMission Map()
 	{
-		if (!PlayerPrefs.HasKey("tutorial")) PlayerPrefs.SetInt("tutorial", 0);
-		Scenes.Start("Menu");
+		OpenMap();
 		Host.Step();
-		return Reload();
+		return Find<ManageMission>("Missions");
 	}
 
 	static ManageMission Reload()
@@ -20,23 +19,19 @@ public class MissionTests : Play
 	}
 
 	static GameObject Player { get { return GameObject.Find("Player"); } }
-	static bool Shown(string name) { return GameObject.Find(name) != null; }
 	static string Text(string name) { return Find<Text>(name).text; }
 	static Vector3 Respawn(int id) { return new Vector3(300 * (id - 1), 2, 370); }
 	static StartMission Marker(int id) { return Find<StartMission>("Mission" + id); }
 
-	static void Enter(int id) { GameObject.Find("Mission" + id).SendMessage("OnTriggerEnter", Player.GetComponent<Collider>()); }
-
 	static void Launch(int id)
 	{
-		Enter(id);
+		EnterMarker(id);
 		Host.Run(2f);
 		Host.Step();
 		Scenes.Click("btGoMission");
 		Host.Step();
 	}
 
-	static void Pause() { Host.Click(new Vector2(10, Screen.height - 10)); }
 
 	static void Crash(float speed) { Player.SendMessage("OnCollisionEnter", new Collision(new GameObject("Rock").AddComponent<Collider>(), new Vector3(0, 0, speed))); }
 
@@ -97,7 +92,7 @@ public class MissionTests : Play
 		PlayerPrefs.SetInt("mission_2", 2);
 		Map();
 		Player.transform.position = new Vector3(300, 10, 400);
-		Enter(2);
+		EnterMarker(2);
 		Assert.Equal(Config.stepLoadingMission, Config.Step);
 		Assert.Equal(1, PlayerPrefs.GetInt("MissionEnter2"));
 		Assert.Equal(new Vector3(300, 2, 370), new Vector3(PlayerPrefs.GetFloat("lastposx1"), PlayerPrefs.GetFloat("lastposy1"), PlayerPrefs.GetFloat("lastposz1")));
@@ -129,16 +124,16 @@ public class MissionTests : Play
 		GameObject.Find("Mission1").SendMessage("OnTriggerEnter", new GameObject("Car").AddComponent<Collider>());
 		Assert.Equal(Config.mstepNone, Config.MissionStep);
 
-		Pause();
-		Enter(1);
+		PauseButton();
+		EnterMarker(1);
 		Assert.Equal(Config.stepPause, Config.Step);
 		Assert.Equal(Config.mstepNone, Config.MissionStep);
-		Pause();
+		PauseButton();
 
-		Enter(1);
+		EnterMarker(1);
 		Host.Run(2f);
 		Scenes.Click("btAbortLoading");
-		Enter(1);
+		EnterMarker(1);
 		Assert.Equal(2, PlayerPrefs.GetInt("MissionEnter1"));
 	}
 
@@ -147,7 +142,7 @@ public class MissionTests : Play
 	{
 		Map();
 		Player.transform.position = new Vector3(20, 15, 390);
-		Enter(1);
+		EnterMarker(1);
 		Host.Run(2f);
 		Scenes.Click("btAbortLoading");
 		Host.Run(2f);
@@ -185,7 +180,7 @@ public class MissionTests : Play
 		Host.Step();
 		Assert.Equal(20f, Player.GetComponent<Rigidbody>().velocity.magnitude, 3);
 
-		Pause();
+		PauseButton();
 		Scenes.Click("btPauseAbort");
 		Host.Step();
 		Assert.Equal(Respawn(3), Player.transform.position);
@@ -353,7 +348,7 @@ public class MissionTests : Play
 		Assert.Equal(0f, Find<ToolBoard>("ToolBoard").FillFuelCL);
 		Assert.Equal(Config.stepInGame, Config.Step);
 
-		Pause();
+		PauseButton();
 		Scenes.Click("btPauseAbort");
 		Player.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
 		Host.Step();

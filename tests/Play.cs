@@ -27,5 +27,23 @@ public abstract class Play
 
 	protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
+	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	// A map as a player reaches it: the menu sets the game up, then FreeFlight1 loads, the tutorial
+	// done unless the test says otherwise. design adds a level's own objects to the scene.
+	protected static void OpenMap(Action design = null)
+	{
+		if (!PlayerPrefs.HasKey("tutorial")) PlayerPrefs.SetInt("tutorial", 0);
+		Scenes.Start("Menu");
+		Host.Step();
+		Host.SceneLoader = scene => { Scenes.Build(scene); design?.Invoke(); };
+		Application.LoadLevel("FreeFlight1");
+		Host.Step();
+	}
+
+	protected static void EnterMarker(int id) { GameObject.Find("Mission" + id).SendMessage("OnTriggerEnter", Find<Collider>("Player")); }
+
+	protected static void PauseButton() { Host.Click(new Vector2(10, Screen.height - 10)); }
+
 	protected static bool Drawn(string text) { return Host.Gui.Any(d => d.text == text); }
 }
