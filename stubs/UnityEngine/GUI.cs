@@ -13,7 +13,7 @@ namespace UnityEngine
 		public int vertical { get { return top + bottom; } }
 	}
 
-	public class GUIStyleState { public Color textColor = Color.black; }
+	public class GUIStyleState { public Color textColor = new Color(0, 0, 0); }
 
 	public class GUIContent
 	{

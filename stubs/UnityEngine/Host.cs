@@ -83,7 +83,7 @@ namespace UnityEngine
 			Gui.Clear(); Log.Clear(); OpenedUrls.Clear(); QuitRequested = false;
 			keys.Clear(); keysBefore.Clear(); mouse = mouseBefore = false; mousePosition = Vector3.zero;
 			levelToLoad = null; composing = false; fixedTime = 0f; SceneLoader = null;
-			Time.time = 0f; Time.deltaTime = 0f; Time.timeScale = 1f; Time.frameCount = 0;
+			Time.time = 0f; Time.deltaTime = 0f; Time.timeScale = 1f;
 			Screen.width = 800; Screen.height = 480; Screen.dpi = 160f; Screen.sleepTimeout = 0;
 			Application.Reset();
 			AudioListener.pause = false;
@@ -98,7 +98,6 @@ namespace UnityEngine
 		// One frame of the given length.
 		public static void Step(float deltaTime = 1f / 60f)
 		{
-			Time.frameCount++;
 			Time.deltaTime = deltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 

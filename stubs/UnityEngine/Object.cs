@@ -85,7 +85,6 @@ namespace UnityEngine
 					mb.Message(value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && owner != null && owner.activeInHierarchy; } }
 	}
 
 	public class Coroutine
@@ -113,7 +112,6 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); }
 		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.Key == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.Key == methodName); }
 
 		public Coroutine StartCoroutine(string methodName)
 		{
@@ -127,7 +125,6 @@ namespace UnityEngine
 			return co;
 		}
 		public void StopAllCoroutines() { coroutines.Clear(); }
-		public void StopCoroutine(Coroutine co) { coroutines.Remove(co); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

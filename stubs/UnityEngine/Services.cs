@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static float time;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static int frameCount;
 	}
 
 	public static class Screen
@@ -86,7 +85,6 @@ namespace UnityEngine
 	{
 		public static bool GetKey(KeyCode key) { return Host.keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return Host.keys.Contains(key) && !Host.keysBefore.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && Host.mouse; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && Host.mouse && !Host.mouseBefore; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && !Host.mouse && Host.mouseBefore; }
 		public static Vector3 mousePosition { get { return Host.mousePosition; } }
@@ -95,7 +93,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 		static void Write(string line) { Host.Log.Add(line); Console.WriteLine(line); }
 	}
@@ -131,7 +128,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { return prefs.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return prefs.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { return prefs.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
@@ -178,9 +174,8 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		public static int qualityLevel = 1;
 		public static AnisotropicFiltering anisotropicFiltering;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { qualityLevel = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
 	}
 
 	public class AudioListener : Behaviour
