@@ -591,14 +591,14 @@ public class Menu46 : MonoBehaviour {
 			}
 		}
 
-		// The dots grow from one to three and shrink again, changing every 0.2 seconds over a
+		// The dots grow from none to three and shrink again, changing every 0.2 seconds over a
 		// six-step cycle.
 		if(StepLoading==1){
 			countWait2Sec+=Time.deltaTime;
 			countLoadingLabel+=Time.deltaTime;
 			if(countLoadingLabel>0.2f){
 				countLoadingLabel=0;
-				if(StepLoading==0){
+				if(StepLoadingLabel==0){
 					 Loading.text = FPLocalization.Instance.GetTS("loading"); 
 				}
 				else{

@@ -138,7 +138,7 @@ public class MenuTests : Play
 			Host.Step(0.25f);
 			dots.Add(Find<Text>("LoadingText").text);
 		}
-		Assert.Equal(new[] { "Loading.", "Loading..", "Loading...", "Loading..", "Loading." }, dots.Skip(1));
+		Assert.Equal(new[] { "Loading", "Loading.", "Loading..", "Loading...", "Loading..", "Loading." }, dots);
 		Host.Run(2f, 0.25f);
 		Assert.False(Shown("btGo"));
 		Host.Run(0.5f, 0.25f);
