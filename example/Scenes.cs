@@ -1,4 +1,4 @@
-// Plays Unity's part in composing the game's scenes (Menu, Garage, FreeFlight1): only the objects
+// Plays Unity's part in composing the game's scenes (Menu, Garage, FreeFlight1, FreeFlight2): only the objects
 // the scenes' scripts look up, by the names they find them by, with the real scripts on them, the
 // inspector fields set, and the scenes' buttons wired to the scripts' public methods. Art is blank.
 using System;
@@ -26,6 +26,7 @@ public static class Scenes
 			case "menu": Menu(); break;
 			case "garage": Garage(); break;
 			case "freeflight1": FreeFlight(1); break;
+			case "freeflight2": FreeFlight(2); break;
 			default: Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings"); break;
 		}
 	}

@@ -146,7 +146,7 @@ public class GarageTests : Play
 		Scenes.Start("Menu");
 		Host.Step();
 		Scenes.Click("btPlay");
-		Scenes.Click("btMap1");
+		Scenes.Click("btMap2");
 		Host.Run(1f);
 		Scenes.Click("btGo");
 		Host.Steps(2);
@@ -164,8 +164,17 @@ public class GarageTests : Play
 		Host.Steps(2);
 		Scenes.Click("btPlayGarage");
 		Host.Step();
-		Assert.Equal("FreeFlight1", Application.loadedLevelName);
+		Assert.Equal("FreeFlight2", Application.loadedLevelName);
 		Assert.Equal(2, PlayerPrefs.GetInt("VisitGarageCount"));
+		// Started again, no map chosen yet: the garage's Play opens map 1.
+		Relaunch();
+		Scenes.Start("Menu");
+		Host.Step();
+		Scenes.Click("btGarage");
+		Host.Steps(2);
+		Scenes.Click("btPlayGarage");
+		Host.Step();
+		Assert.Equal("FreeFlight1", Application.loadedLevelName);
 	}
 
 	[Fact]

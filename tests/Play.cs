@@ -22,6 +22,12 @@ public abstract class Play
 	{
 		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		Host.Reset();
+		Relaunch();
+	}
+
+	// The game started again: its statics as at launch, what PlayerPrefs saved kept.
+	protected static void Relaunch()
+	{
 		foreach (KeyValuePair<FieldInfo, object> field in launch) field.Key.SetValue(null, field.Value);
 	}
 
