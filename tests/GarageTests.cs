@@ -160,21 +160,22 @@ public class GarageTests : Play
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.True(Logged("Just ExitGarage"));
 		Assert.False(GarageAnalytics.startSession);
-		Scenes.Click("btGarage");
-		Host.Steps(2);
-		Scenes.Click("btPlayGarage");
-		Host.Step();
-		Assert.Equal("FreeFlight2", Application.loadedLevelName);
+		Assert.Equal("FreeFlight2", PlayFromGarage());
 		Assert.Equal(2, PlayerPrefs.GetInt("VisitGarageCount"));
 		// Started again, no map chosen yet: the garage's Play opens map 1.
 		Relaunch();
 		Scenes.Start("Menu");
 		Host.Step();
-		Scenes.Click("btGarage");
-		Host.Steps(2);
-		Scenes.Click("btPlayGarage");
-		Host.Step();
-		Assert.Equal("FreeFlight1", Application.loadedLevelName);
+		Assert.Equal("FreeFlight1", PlayFromGarage());
+
+		string PlayFromGarage()
+		{
+			Scenes.Click("btGarage");
+			Host.Steps(2);
+			Scenes.Click("btPlayGarage");
+			Host.Step();
+			return Application.loadedLevelName;
+		}
 	}
 
 	[Fact]
