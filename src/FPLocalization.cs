@@ -99,24 +99,24 @@ public class FPLocalization : MonoBehaviour
             return "?";
     }
 
-    public void NumberToLocalizedString(int input)
+    public string NumberToLocalizedString(int input)
     {
-        NumberToLocalizedString(input.ToString());
+        return NumberToLocalizedString(input.ToString());
     }
 
-    public void NumberToLocalizedString(float input)
+    public string NumberToLocalizedString(float input)
     {
-        NumberToLocalizedString(input.ToString());
+        return NumberToLocalizedString(input.ToString());
     }
 
-    public void NumberToLocalizedString(double input)
+    public string NumberToLocalizedString(double input)
     {
-        NumberToLocalizedString(input.ToString());
+        return NumberToLocalizedString(input.ToString());
     }
 
-    public void NumberToLocalizedString(long input)
+    public string NumberToLocalizedString(long input)
     {
-        NumberToLocalizedString(input.ToString());
+        return NumberToLocalizedString(input.ToString());
     }
 
     /// <summary>
@@ -403,7 +403,7 @@ public class FPLocalization : MonoBehaviour
     /// </summary>
     public void FontCleanup()
     {
-        if (LocalizedFonts.Count < 0 || LocalizedFont == null) return;
+        if (LocalizedFonts.Count <= 0) return;
 
         switch (ISOLanguage.ToLower())
         {

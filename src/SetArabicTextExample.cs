@@ -7,8 +7,8 @@ public class SetArabicTextExample : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// Shaped once at start with tashkeel and Hindu digits enabled.
-		gameObject.GetComponent<GUIText>().text = ArabicFixer.Fix(text, true, true);
+		// Shaped once at start, with tashkeel as the tash field says and Hindu digits enabled.
+		gameObject.GetComponent<GUIText>().text = ArabicFixer.Fix(text, tash, true);
 	}
 	
 	// Update is called once per frame

@@ -26,7 +26,13 @@ public class LocalizationTests : Play, IDisposable
 
 	static void Menu(string forceLanguage)
 	{
-		Host.SceneLoader = name => { Scenes.Build(name); Find<FPLocalization>("Localization").forceLanguage = forceLanguage; };
+		Host.SceneLoader = name =>
+		{
+			Scenes.Build(name);
+			FPLocalization loc = Find<FPLocalization>("Localization");
+			loc.forceLanguage = forceLanguage;
+			loc.LocalizedFonts.AddRange(new[] { "Latin", "Turkish", "Arabic", "Korean", "Thai" }.Select(n => new Font { name = n }));
+		};
 		Host.LoadScene("Menu");
 		Host.Step();
 	}
@@ -54,9 +60,10 @@ public class LocalizationTests : Play, IDisposable
 	public void LanguageFallbackForcedTableMissesAndDigitConversions()
 	{
 		Host.SetLanguage(SystemLanguage.Korean);
-		Scenes.Start("Menu");
-		Host.Step();
+		Menu(string.Empty);
 		Assert.Equal("Total distance: 0.0 km", Text("KMtext"));
+		Assert.Equal("Korean", FPLocalization.Instance.GetFont().name);
+		Assert.Empty(FPLocalization.Instance.LocalizedFonts);
 		Assert.Equal("Roboto", Config.guiskin.label.font.name);
 		Assert.True(FPLocalization.laterByLater && !FPLocalization.replaceFonts);
 		Assert.Equal("?", FPLocalization.Instance.GetTS("no_such_key"));
@@ -68,6 +75,7 @@ public class LocalizationTests : Play, IDisposable
 		Menu("Debug");
 		Assert.Equal("? z.z KM", Text("KMtext"));
 		Assert.Equal(": oz", Text("StarNbLabel"));
+		Assert.Equal("oz", FPLocalization.Instance.NumberToLocalizedString(10));
 		Assert.Equal("onezero.five", FPLocalization.Instance.LocalizedNumbers("10.5"));
 	}
 
@@ -89,7 +97,7 @@ public class LocalizationTests : Play, IDisposable
 		string shaped = ArabicFixer.Fix(Word, true, true);
 		Assert.Equal(shaped, mesh.text);
 		Assert.Equal(shaped, gui.text);
-		Assert.Equal(shaped, exampleText.text);
+		Assert.Equal(ArabicFixer.Fix(Word, false, true), exampleText.text);
 	}
 
 	[Fact]
