@@ -233,11 +233,11 @@ public class Menu46 : MonoBehaviour {
         myCar.SetActive(false);
 
         if(ui=="Menu"){
-            // Every second return with toMenu set (see LoadAndDisplayInt), this returns early. All
-            // panels stay hidden and StepDraw keeps its old value.
+            // Every second return with toMenu set (see LoadAndDisplayInt), showAdmob runs before
+            // the menu shows.
             if (Config.toMenu && !Config.NOADS && LoadAndDisplayInt(false))
             {
-                return;
+                showAdmob();
             }
             IAS_Manager.RefreshBanners(0, 1, false, null);
             chooseUI.SetActive(false);
@@ -457,14 +457,14 @@ public class Menu46 : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Range(1,3) returns 1 or 2, so the message is sent on about half of the plays. loadingLevel
-	/// must be set here, or this throws.
+	/// Range(1,3) returns 1 or 2, so the message is sent on about half of the plays. A second tap
+	/// before the map shows finds loadingLevel cleared and only sends the message.
 	/// </summary>
 	public void onClickPlay(){
         if (UnityEngine.Random.Range(1,3)==1) {
             bradaTia.gm__2.lz_gmst_SendMessageToJava("100", base.gameObject.name, "null");
         }
-        loadingLevel.allowSceneActivation = true;
+        if (loadingLevel != null) loadingLevel.allowSceneActivation = true;
         loadingLevel = null;
         hideAdmob();
 	}
@@ -476,7 +476,7 @@ public class Menu46 : MonoBehaviour {
 	public void onClickPlayAbort(){
 
 		Config.toMenu=true;
-        loadingLevel.allowSceneActivation = true;
+        if (loadingLevel != null) loadingLevel.allowSceneActivation = true;
         loadingLevel = null;
 
         hideAdmob();

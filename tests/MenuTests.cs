@@ -120,6 +120,7 @@ public class MenuTests : Play
 		Assert.True(Shown("btGo") && !Shown("btLoading"));
 
 		Scenes.Click("btGo");
+		Scenes.Click("btGo");
 		Host.Step();
 		Assert.Equal("FreeFlight1", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("Player").GetComponent<HelicopterController>());
@@ -144,11 +145,14 @@ public class MenuTests : Play
 		Host.Run(0.5f, 0.25f);
 		Assert.True(Shown("btGo") && !Shown("btLoading"));
 
-		Config.NOADS = true;
-		Scenes.Click("btAbortLoading");
-		Host.Step();
-		Assert.Equal("Menu", Application.loadedLevelName);
-		Assert.True(Shown("UIMenu"));
+		for (int abort = 0; abort < 2; abort++)
+		{
+			if (abort > 0) { Scenes.Click("btPlay"); Scenes.Click("btMap1"); }
+			Scenes.Click("btAbortLoading");
+			Host.Steps(2);
+			Assert.Equal("Menu", Application.loadedLevelName);
+			Assert.True(Shown("UIMenu"));
+		}
 	}
 
 	[Fact]
