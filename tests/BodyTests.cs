@@ -329,8 +329,12 @@ public class BodyTests : Play
 		Assert.Contains("Lz_Ugui_gm_GetTextFromChild  Query completed, 9 locations found", Host.Log);
 		Assert.Contains("Lz_Ugui_gm_GetTextFromChild  Sorry I Can't Find Text with this GameObj", Host.Log);
 		GameObject script = GameObject.Find("Menu46");
-		bradaTia.gm.gmst_getGameObjectScript(script);
-		Assert.Contains("Ugui_getGameObjectScript-->Menu46 (Menu46)", Host.Log);
+		foreach (System.Action<GameObject> listScripts in new System.Action<GameObject>[] { bradaTia.gm.gmst_getGameObjectScript, bradaTia.gm__1.gmst_getGameObjectScript, bradaTia.gm__2.gmst_getGameObjectScript })
+		{
+			Host.Log.Clear();
+			listScripts(script);
+			Assert.Contains("Ugui_getGameObjectScript-->Menu46 (Menu46)", Host.Log);
+		}
 
 		int fired = 0, held = 0;
 		Host.Key(KeyCode.X, true);

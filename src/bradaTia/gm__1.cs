@@ -137,7 +137,7 @@ public class gm__1 : MonoBehaviour {
 			Debug.Log("Ugui_gm_getGameObjectScript-->fail-->no GameOBJ-->");
 			return ;
 		}	
-		var components = the_gameObject.transform.GetComponents<Transform>();		
+		var components = the_gameObject.transform.GetComponents<Component>();		
 
 		foreach (var component in components)
 		{
