@@ -120,6 +120,7 @@ public class AIMain : MonoBehaviour{
             if (countArreter > 4f)
             {
                 CarDestroy();
+                return;
             }
         }
 		if (dist < currentCheck.minDistanceOK) {

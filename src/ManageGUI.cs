@@ -373,10 +373,12 @@ public class ManageGUI : MonoBehaviour
 			obj.transform.position = new Vector3(Screen.width/2, Screen.height - 70, 0f);
 			obj.AddComponent<CanvasRenderer>();
 			texttt.AddComponent<CanvasRenderer>();
-			img = obj.gameObject.GetComponent<Image>() ?? obj.gameObject.AddComponent<Image>();
+			img = obj.gameObject.GetComponent<Image>();
+			if (img == null) img = obj.gameObject.AddComponent<Image>();
 			// Color takes values from 0 to 1, so 255 saturates to white.
 			img.color = new Color(255f, 255f, 255f, 255f);
-			Button btn = img.gameObject.GetComponent<Button>() ?? img.gameObject.AddComponent<Button>();
+			Button btn = img.gameObject.GetComponent<Button>();
+			if (btn == null) btn = img.gameObject.AddComponent<Button>();
 			btn.colors = new ColorBlock
 			{
 				normalColor = new Color(0f, 0f, 0f, 0.5f),

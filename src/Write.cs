@@ -693,6 +693,8 @@ public class Write : MonoBehaviour
 		deltaIntro = time;
 		labelIntro = true;
 		initLabelIntro = false;
+		// The intro resizes the shared style, so the top label measures itself again after it.
+		initLabelTopLeft = false;
 		msgIntro = msg;
 	}
 
