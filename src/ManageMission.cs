@@ -239,8 +239,8 @@ public class ManageMission : MonoBehaviour {
 		
 		allControl.SetActive(false);
 		Config.showGUI = false ;
-		Config.MissionStep = 1 ;
-		Config.Step = 8 ;
+		Config.MissionStep = Config.mstepLoading ;
+		Config.Step = Config.stepLoadingMission ;
 		
 		GetComponent<AudioSource>().Play();
 		
@@ -325,8 +325,8 @@ public class ManageMission : MonoBehaviour {
 		
 		ActiveAllMissions(false) ;
 		
-		Config.Step = 5 ;
-		Config.MissionStep = 2 ;
+		Config.Step = Config.stepInGameButNotReady ;
+		Config.MissionStep = Config.mstepInGame ;
 		
 		allControl.SetActive(true);
 		Config.showGUI = true ;
@@ -354,7 +354,7 @@ public class ManageMission : MonoBehaviour {
 	
 	public void onClickAbortMission()
 	{
-		if(Config.Step == 8 )
+		if(Config.Step == Config.stepLoadingMission )
 		{
 			// Abort during the loading phase (Step 8) cancels the pending LaunchLoadingMission
 			// invoke and puts the player back where PreLaunchMission recorded them.
@@ -367,7 +367,7 @@ public class ManageMission : MonoBehaviour {
 		{
 			// MissionStep 0 means no mission is running, so there is no prefab to clear and the
 			// player goes to the nearest mission respawn instead.
-			if(Config.MissionStep != 0)
+			if(Config.MissionStep != Config.mstepNone)
 			{
 				SpawnCar(currentMissionStart , false );
 				ClearMission() ;
@@ -444,8 +444,8 @@ public class ManageMission : MonoBehaviour {
 		Config.refreshObjectQualityTime = 999 ;
 		
 		myWrite.Clear();
-		Config.Step = 5 ;
-		Config.MissionStep = 0 ;
+		Config.Step = Config.stepInGameButNotReady ;
+		Config.MissionStep = Config.mstepNone ;
 		
 		ActiveAllMissions(true);
 		
@@ -463,8 +463,8 @@ public class ManageMission : MonoBehaviour {
 	
 	public void WinMission()
 	{
-		Config.Step = 9 ;
-		Config.MissionStep = 3 ;
+		Config.Step = Config.stepWinMission ;
+		Config.MissionStep = Config.mstepEnd ;
 		myWinGui.showWin(true) ;
 		
 		playerMove.Reset();
@@ -481,8 +481,8 @@ public class ManageMission : MonoBehaviour {
 		ClearMission();
 		myWrite.Clear();
 		
-		Config.Step = 5 ;
-		Config.MissionStep = 0 ;
+		Config.Step = Config.stepInGameButNotReady ;
+		Config.MissionStep = Config.mstepNone ;
 		
 		ActiveAllMissions(true);
 		allControl.SetActive(true);
@@ -509,7 +509,7 @@ public class ManageMission : MonoBehaviour {
 	
 	public void LostMission()
 	{
-	   Config.Step = 6 ;
+	   Config.Step = Config.stepFinFailed ;
 	   allControl.SetActive(false);
 	   Config.showGUI = false ;
 	   playerMove.Reset();
@@ -523,7 +523,7 @@ public class ManageMission : MonoBehaviour {
 	    GameObject.Find("Player").GetComponent<HelicopterController>().setCan();
 		myLostGui.showLost(false) ;
 		
-		if(Config.MissionStep != 0)
+		if(Config.MissionStep != Config.mstepNone)
 		{
 			RetryMission(false);
 		}
@@ -565,8 +565,8 @@ public class ManageMission : MonoBehaviour {
 		// camera values saved by SetupMission(true).
 		ClearMission();
 		
-		Config.MissionStep = 1 ;
-		Config.Step = 8 ;
+		Config.MissionStep = Config.mstepLoading ;
+		Config.Step = Config.stepLoadingMission ;
 		
 		
 		// A retry from the lost screen restarts at the mission respawn; a retry from the win
@@ -595,7 +595,7 @@ public class ManageMission : MonoBehaviour {
 	{
 	    allControl.SetActive(false);
 	    Config.showGUI = false ;
-		Config.Step = 10 ;
+		Config.Step = Config.stepRefuel ;
 		
 		playerMove.Reset();
 		
@@ -612,8 +612,8 @@ public class ManageMission : MonoBehaviour {
 	public void onClickLoadingRefuelEnd()
 	{
 		myLoadingMissionGui.showLoadingMission(false,1);
-		Config.Step = 5 ;
-		Config.MissionStep = 0 ;
+		Config.Step = Config.stepInGameButNotReady ;
+		Config.MissionStep = Config.mstepNone ;
 		allControl.SetActive(true);
 		Config.showGUI = true ;
 	}
