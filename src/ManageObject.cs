@@ -73,7 +73,7 @@ public class ManageObject : MonoBehaviour
 
 			// Mission objects are toggled only while MissionStep is 0. At any other step they keep
 			// their last state.
-			if (Config.MissionStep == 0)
+			if (Config.MissionStep == Config.mstepNone)
 			{
 				foreach (DistanceObjectMission objDist in allObjectsMission)
 				{

@@ -36,7 +36,7 @@ public class StartMission : MonoBehaviour
 		if(Config.Step != Config.stepInGame && Config.Step != Config.stepInGameButNotReady)
 			return;
 
-		if(Config.MissionStep != 0)
+		if(Config.MissionStep != Config.mstepNone)
 			return;
 
 		GetComponentInParent<ManageMission>().PreLaunchMission(this);

@@ -11,7 +11,7 @@ public class WaterTop : MonoBehaviour {
 		{
 			// Water failure applies only in steps 1 and 5. It also needs a layer 8 collider tagged
 			// TopWater.
-			if (Config.Step != 1 && Config.Step != 5) {
+			if (Config.Step != Config.stepInGame && Config.Step != Config.stepInGameButNotReady) {
 				return;
 			}
 			if (check.gameObject.layer == 8 && check.CompareTag ("TopWater")) {
