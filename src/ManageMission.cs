@@ -156,9 +156,9 @@ public class ManageMission : MonoBehaviour {
 		
 			currentMissionStart = TestMission ;
 		
-		 	int nb = GarnonoUtils.MissionGetPosFromId( currentMissionStart.ID );
+		 	int missionIndex = GarnonoUtils.MissionGetPosFromId( currentMissionStart.ID );
 		 
-		 	Config.currentMISSION = Config.AllMissions[ nb ]; 
+		 	Config.currentMISSION = Config.AllMissions[ missionIndex ]; 
 		 	
 		 	Config.nbMission = currentMissionStart.nbMission;
 		 
@@ -179,9 +179,9 @@ public class ManageMission : MonoBehaviour {
 		{
 			currentMissionStart = TutorialMission ;
 			
-			int nb = GarnonoUtils.MissionGetPosFromId( currentMissionStart.ID );
+			int missionIndex = GarnonoUtils.MissionGetPosFromId( currentMissionStart.ID );
 		 	
-		 	Config.currentMISSION = Config.AllMissions[ nb ]; 
+		 	Config.currentMISSION = Config.AllMissions[ missionIndex ]; 
 		 	
 		 	Config.nbMission = currentMissionStart.nbMission;
 		 	
@@ -246,9 +246,9 @@ public class ManageMission : MonoBehaviour {
 		
 		currentMissionStart = thisMission ;
 		
-		int nb = GarnonoUtils.MissionGetPosFromId( thisMission.ID );
+		int missionIndex = GarnonoUtils.MissionGetPosFromId( thisMission.ID );
 		 
-		Config.currentMISSION = Config.AllMissions[ nb ]; 
+		Config.currentMISSION = Config.AllMissions[ missionIndex ]; 
 		
 		Config.nbMission = thisMission.nbMission;
 		
@@ -296,15 +296,15 @@ public class ManageMission : MonoBehaviour {
 	{
 		// The saved point is the mission's respawn, not the player's spot, with keys suffixed by
 		// mapN so each map keeps its own point.
-		Transform pos = currentMissionStart.ReSpawn;
+		Transform respawn = currentMissionStart.ReSpawn;
 		
-	    PlayerPrefs.SetFloat("lastposx" + mapN, pos.position.x);
-		PlayerPrefs.SetFloat("lastposy" + mapN, pos.position.y);
-		PlayerPrefs.SetFloat("lastposz" + mapN, pos.position.z);
+	    PlayerPrefs.SetFloat("lastposx" + mapN, respawn.position.x);
+		PlayerPrefs.SetFloat("lastposy" + mapN, respawn.position.y);
+		PlayerPrefs.SetFloat("lastposz" + mapN, respawn.position.z);
 		
-		PlayerPrefs.SetFloat("lastrotx" + mapN, pos.eulerAngles.x);
-		PlayerPrefs.SetFloat("lastroty" + mapN, pos.eulerAngles.y);
-		PlayerPrefs.SetFloat("lastrotz" + mapN, pos.eulerAngles.z);
+		PlayerPrefs.SetFloat("lastrotx" + mapN, respawn.eulerAngles.x);
+		PlayerPrefs.SetFloat("lastroty" + mapN, respawn.eulerAngles.y);
+		PlayerPrefs.SetFloat("lastrotz" + mapN, respawn.eulerAngles.z);
 	}
 	
 	void LaunchLoadingMission()
@@ -341,8 +341,8 @@ public class ManageMission : MonoBehaviour {
 		{
 			// The prefab is loaded from Resources as "mission/M<ID>-prefab" and renamed so
 			// ClearMission can find and destroy it by that exact name.
-			GameObject obj = (GameObject)GameObject.Instantiate ( Resources.Load ("mission/M" + currentMissionStart.ID + "-prefab"));
-			obj.name = "M" + currentMissionStart.ID + "-prefab" ;
+			GameObject missionPrefab = (GameObject)GameObject.Instantiate ( Resources.Load ("mission/M" + currentMissionStart.ID + "-prefab"));
+			missionPrefab.name = "M" + currentMissionStart.ID + "-prefab" ;
 		}
 		
 		
@@ -662,9 +662,9 @@ public class ManageMission : MonoBehaviour {
 			
 			if(currentMissionStart.HideObject_M != null )
 			{
-				foreach(GameObject obj in currentMissionStart.HideObject_M)
+				foreach(GameObject hideObject in currentMissionStart.HideObject_M)
 				{
-					obj.SetActive(false);
+					hideObject.SetActive(false);
 				}
 			}
 			
@@ -708,9 +708,9 @@ public class ManageMission : MonoBehaviour {
 			
 			if(currentMissionStart.HideObject_M != null )
 			{
-				foreach(GameObject obj in currentMissionStart.HideObject_M)
+				foreach(GameObject hideObject in currentMissionStart.HideObject_M)
 				{
-					obj.SetActive(true);
+					hideObject.SetActive(true);
 				}
 			}
 			
