@@ -22,15 +22,15 @@ public class ManageLimit : MonoBehaviour {
         if(!Config.refreshObjectQuality){
             return;
         }
-		bool yes;
-		if(Mathf.Abs(player.position.x)>1250 || Mathf.Abs(player.position.z)>1250)yes=true;
-		else yes=false;
+		bool isBeyondLimit;
+		if(Mathf.Abs(player.position.x)>1250 || Mathf.Abs(player.position.z)>1250)isBeyondLimit=true;
+		else isBeyondLimit=false;
 		
-		if(!isActive && yes){
+		if(!isActive && isBeyondLimit){
 			isActive=true;
 			thisGameobject.SetActive(true);
 		}
-		else if(isActive && !yes){
+		else if(isActive && !isBeyondLimit){
 			isActive=false;
 			thisGameobject.SetActive(false);
 		}
