@@ -6,10 +6,10 @@ public class RepousseLimite : MonoBehaviour {
 
 	public float force;
 
-	private Rigidbody myPlayer;
+	private Rigidbody playerRigidbody;
 
 	void Start () {
-		myPlayer = GameObject.Find ("Player").GetComponent<Rigidbody>();
+		playerRigidbody = GameObject.Find ("Player").GetComponent<Rigidbody>();
 	}
 
 	public bool activeRepousse;
@@ -21,7 +21,7 @@ public class RepousseLimite : MonoBehaviour {
 	void FixedUpdate () {
 		if (activeRepousse)
 		{
-			myPlayer.GetComponent<Rigidbody>().AddForce(X * force, 0f, Z * force, ForceMode.Acceleration);
+			playerRigidbody.GetComponent<Rigidbody>().AddForce(X * force, 0f, Z * force, ForceMode.Acceleration);
 			activeRepousse = false;
 		}
 	}
