@@ -33,9 +33,9 @@ public class CameraMove : MonoBehaviour
 		}
 	}
 
-	public void SetAngle(float a)
+	public void SetAngle(float angle)
 	{
-		AngleDefault = a;
+		AngleDefault = angle;
 	}
 
 	/// <summary>

@@ -45,7 +45,7 @@ public class HelicopterController : MonoBehaviour
 		}
 	}
 
-	void OnCollisionEnter(Collision c)
+	void OnCollisionEnter(Collision collision)
 	{
 		if(isCrashed || !CanCrash)
 			return;
@@ -53,7 +53,7 @@ public class HelicopterController : MonoBehaviour
 		if(Config.Step != Config.stepInGame && Config.Step != Config.stepInGameButNotReady)
 			return;
 
-		if(c.relativeVelocity.magnitude > crashSpeed)
+		if(collision.relativeVelocity.magnitude > crashSpeed)
 		{
 			// Crashes once: setCan arms it again when the copter is repaired or play retried.
 			isCrashed = true;
