@@ -620,9 +620,9 @@ public class ManageMission : MonoBehaviour {
 	
 	
 	
-	void ActiveAllMissions( bool yes )
+	void ActiveAllMissions( bool active )
 	{
-		if(yes)
+		if(active)
 		{
 			SetStarTab() ;
 			
@@ -638,7 +638,7 @@ public class ManageMission : MonoBehaviour {
 				mi.gameObject.SetActive(false) ;
 			}
 		}
-		starsMain.ActiveAllStars(yes);
+		starsMain.ActiveAllStars(active);
 	}
 	
 	float old_speed ;

@@ -39,11 +39,11 @@ public class ManageObjectDetail : MonoBehaviour
 		}
 	}
 
-	void ActiveAll (bool yes)
+	void ActiveAll (bool active)
 	{
 		foreach (GameObject obj in allActive)
 		{
-			obj.SetActive(yes);
+			obj.SetActive(active);
 		}
 	}
 }
