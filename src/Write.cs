@@ -187,7 +187,7 @@ public class Write : MonoBehaviour
 		}
 		// An object named "Beacon" in the scene takes over as the arrow target, replacing any
 		// earlier changeBeacon call.
-		if ((bool)GameObject.Find("Beacon"))
+		if (GameObject.Find("Beacon"))
 		{
 			radarTarget = GameObject.Find("Beacon").transform;
 		}
@@ -294,7 +294,7 @@ public class Write : MonoBehaviour
 				GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = Color.white;
 				Vector2 vector = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(text));
-				float width = vector.x + (float)Mathf.RoundToInt(10f * Config.WidthRatio);
+				float width = vector.x + Mathf.RoundToInt(10f * Config.WidthRatio);
 				float height = vector.y + 4f * Config.WidthRatio;
 				// Right-aligned: the label's right edge touches the screen edge.
 				labelRectPause.x = Screen.width - width;
@@ -313,7 +313,7 @@ public class Write : MonoBehaviour
 				GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = Color.white;
 				Vector2 vector2 = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgIntro));
-				float width2 = vector2.x + (float)Mathf.RoundToInt(10f * Config.WidthRatio);
+				float width2 = vector2.x + Mathf.RoundToInt(10f * Config.WidthRatio);
 				float height2 = vector2.y + 4f * Config.WidthRatio;
 				labelRectIntro.x = Screen.width - width2;
 				labelRectIntro.y = 12f * Config.HeightRatio;
@@ -331,7 +331,7 @@ public class Write : MonoBehaviour
 				GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = colorMission;
 				Vector2 vector3 = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgMission));
-				float width3 = vector3.x + (float)Mathf.RoundToInt(10f * Config.WidthRatio);
+				float width3 = vector3.x + Mathf.RoundToInt(10f * Config.WidthRatio);
 				float height3 = vector3.y + 4f * Config.WidthRatio;
 				labelRectMission.x = Screen.width - width3;
 				labelRectMission.y = 12f * Config.HeightRatio;
@@ -345,7 +345,7 @@ public class Write : MonoBehaviour
 			if (labelLimit)
 			{
 				GUI.skin.GetStyle("GameLabelLimit").fontSize = Mathf.RoundToInt(32f * Config.WidthRatio);
-				GUI.Label(new Rect(0f, (float)Screen.height * 0.15f, Screen.width, 50f * Config.WidthRatio), msgLimit, "GameLabelLimit");
+				GUI.Label(new Rect(0f, Screen.height * 0.15f, Screen.width, 50f * Config.WidthRatio), msgLimit, "GameLabelLimit");
 			}
 			if (!isInstruction)
 			{
@@ -362,7 +362,7 @@ public class Write : MonoBehaviour
 						GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 						GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = colorTopLeft;
 						Vector2 vector4 = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgTopLeft));
-						float width4 = vector4.x + (float)Mathf.RoundToInt(10f * Config.WidthRatio);
+						float width4 = vector4.x + Mathf.RoundToInt(10f * Config.WidthRatio);
 						float height4 = vector4.y + 4f * Config.WidthRatio;
 						labelRectTopLeft.x = Screen.width - width4;
 						labelRectTopLeft.y = 12f * Config.HeightRatio;
@@ -662,7 +662,7 @@ public class Write : MonoBehaviour
 					{
 						vector5 = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
 					}
-					float width5 = vector5.x + (float)Mathf.RoundToInt(10f * Config.WidthRatio);
+					float width5 = vector5.x + Mathf.RoundToInt(10f * Config.WidthRatio);
 					float height5 = vector5.y + 6f * Config.WidthRatio;
 					labelRectLeft.x = Screen.width - width5;
 					// Stacked 6 px (scaled) below the top label's last computed rect, even when
