@@ -293,9 +293,9 @@ public class Write : MonoBehaviour
 				GUI.skin.GetStyle("GameLabelTopLeft").fontSize = Mathf.RoundToInt(22f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = Color.white;
-				Vector2 vector = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(text));
-				float width = vector.x + Mathf.RoundToInt(10f * Config.WidthRatio);
-				float height = vector.y + 4f * Config.WidthRatio;
+				Vector2 textSize = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(text));
+				float width = textSize.x + Mathf.RoundToInt(10f * Config.WidthRatio);
+				float height = textSize.y + 4f * Config.WidthRatio;
 				// Right-aligned: the label's right edge touches the screen edge.
 				labelRectPause.x = Screen.width - width;
 				labelRectPause.y = 12f * Config.HeightRatio;
@@ -312,13 +312,13 @@ public class Write : MonoBehaviour
 				GUI.skin.GetStyle("GameLabelTopLeft").fontSize = Mathf.RoundToInt(22f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = Color.white;
-				Vector2 vector2 = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgIntro));
-				float width2 = vector2.x + Mathf.RoundToInt(10f * Config.WidthRatio);
-				float height2 = vector2.y + 4f * Config.WidthRatio;
-				labelRectIntro.x = Screen.width - width2;
+				Vector2 textSize = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgIntro));
+				float width = textSize.x + Mathf.RoundToInt(10f * Config.WidthRatio);
+				float height = textSize.y + 4f * Config.WidthRatio;
+				labelRectIntro.x = Screen.width - width;
 				labelRectIntro.y = 12f * Config.HeightRatio;
-				labelRectIntro.width = width2;
-				labelRectIntro.height = height2;
+				labelRectIntro.width = width;
+				labelRectIntro.height = height;
 			}
 			GUI.Label(labelRectIntro, msgIntro, "GameLabelTopLeft");
 		}
@@ -330,13 +330,13 @@ public class Write : MonoBehaviour
 				GUI.skin.GetStyle("GameLabelTopLeft").fontSize = Mathf.RoundToInt(30f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 				GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = colorMission;
-				Vector2 vector3 = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgMission));
-				float width3 = vector3.x + Mathf.RoundToInt(10f * Config.WidthRatio);
-				float height3 = vector3.y + 4f * Config.WidthRatio;
-				labelRectMission.x = Screen.width - width3;
+				Vector2 textSize = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgMission));
+				float width = textSize.x + Mathf.RoundToInt(10f * Config.WidthRatio);
+				float height = textSize.y + 4f * Config.WidthRatio;
+				labelRectMission.x = Screen.width - width;
 				labelRectMission.y = 12f * Config.HeightRatio;
-				labelRectMission.width = width3;
-				labelRectMission.height = height3;
+				labelRectMission.width = width;
+				labelRectMission.height = height;
 			}
 			GUI.Label(labelRectMission, msgMission, "GameLabelTopLeft");
 		}
@@ -361,13 +361,13 @@ public class Write : MonoBehaviour
 						GUI.skin.GetStyle("GameLabelTopLeft").fontSize = Mathf.RoundToInt(19f * Config.WidthRatio);
 						GUI.skin.GetStyle("GameLabelTopLeft").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 						GUI.skin.GetStyle("GameLabelTopLeft").normal.textColor = colorTopLeft;
-						Vector2 vector4 = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgTopLeft));
-						float width4 = vector4.x + Mathf.RoundToInt(10f * Config.WidthRatio);
-						float height4 = vector4.y + 4f * Config.WidthRatio;
-						labelRectTopLeft.x = Screen.width - width4;
+						Vector2 textSize = GUI.skin.GetStyle("GameLabelTopLeft").CalcSize(new GUIContent(msgTopLeft));
+						float width = textSize.x + Mathf.RoundToInt(10f * Config.WidthRatio);
+						float height = textSize.y + 4f * Config.WidthRatio;
+						labelRectTopLeft.x = Screen.width - width;
 						labelRectTopLeft.y = 12f * Config.HeightRatio;
-						labelRectTopLeft.width = width4;
-						labelRectTopLeft.height = height4;
+						labelRectTopLeft.width = width;
+						labelRectTopLeft.height = height;
 						if (hasRadar)
 						{
 							// The arrow sits just left of the top label and overlaps it by 10% of
@@ -649,27 +649,27 @@ public class Write : MonoBehaviour
 				// With no first line nothing is drawn, even if a second line was set.
 				if (text2.Length > 0)
 				{
-					Vector2 vector5;
+					Vector2 boxSize;
 					if (text3.Length > 0)
 					{
-						Vector2 vector6 = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
-						Vector2 vector7 = GUI.skin.GetStyle("GameLabelLeft2").CalcSize(new GUIContent(text3));
+						Vector2 firstLineSize = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
+						Vector2 secondLineSize = GUI.skin.GetStyle("GameLabelLeft2").CalcSize(new GUIContent(text3));
 						// The box takes the size of the wider of the two lines, so the longer text
 						// fits.
-						vector5 = ((!(vector6.x < vector7.x)) ? vector6 : vector7);
+						boxSize = ((!(firstLineSize.x < secondLineSize.x)) ? firstLineSize : secondLineSize);
 					}
 					else
 					{
-						vector5 = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
+						boxSize = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
 					}
-					float width5 = vector5.x + Mathf.RoundToInt(10f * Config.WidthRatio);
-					float height5 = vector5.y + 6f * Config.WidthRatio;
-					labelRectLeft.x = Screen.width - width5;
+					float width = boxSize.x + Mathf.RoundToInt(10f * Config.WidthRatio);
+					float height = boxSize.y + 6f * Config.WidthRatio;
+					labelRectLeft.x = Screen.width - width;
 					// Stacked 6 px (scaled) below the top label's last computed rect, even when
 					// that label is hidden.
 					labelRectLeft.y = 6f * Config.HeightRatio + labelRectTopLeft.y + labelRectTopLeft.height;
-					labelRectLeft.width = width5;
-					labelRectLeft.height = height5;
+					labelRectLeft.width = width;
+					labelRectLeft.height = height;
 					GUI.color = white;
 					GUI.Label(labelRectLeft, text2, "GameLabelLeft");
 					if (text3.Length > 0)
