@@ -403,8 +403,8 @@ public class Write : MonoBehaviour
 				}
 				string text2 = string.Empty;
 				string text3 = string.Empty;
-				Color white = Color.white;
-				Color color = Color.white;
+				Color firstLineColor = Color.white;
+				Color secondLineColor = Color.white;
 				// Types 22 and 8 are handled inside the default branch. Any type that is not
 				// listed leaves both lines empty, so nothing is drawn.
 				switch (Config.currentMISSION.Type)
@@ -428,18 +428,18 @@ public class Write : MonoBehaviour
 							// stays white.
 							if (num >= Config.currentMISSION.opt2)
 							{
-								white = new Color(0.9f, 0.18f, 0.18f);
+								firstLineColor = new Color(0.9f, 0.18f, 0.18f);
 							}
 							else if (num >= Config.currentMISSION.opt1)
 							{
-								white = new Color(0.9f, 0.46f, 0.17f);
+								firstLineColor = new Color(0.9f, 0.46f, 0.17f);
 							}
 							text2 = FPLocalization.Instance.GetTS("distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
 							text3 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString("F1")) + " " + FPLocalization.Instance.GetTS("m");
 						}
 						else if (isFin)
 						{
-							white = new Color(1f, 1f, 1f);
+							firstLineColor = new Color(1f, 1f, 1f);
 							text2 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
 						}
 						else
@@ -458,7 +458,7 @@ public class Write : MonoBehaviour
 					{
 						if (Config.currentScore != 0f)
 						{
-							color = colorRouge;
+							secondLineColor = colorRouge;
 							text3 = FPLocalization.Instance.GetTS("touched_ring") + " : " + FPLocalization.Instance.GetTS("yes");
 						}
 						else
@@ -470,7 +470,7 @@ public class Write : MonoBehaviour
 					{
 						if (Config.currentScore != 0f)
 						{
-							color = colorRouge;
+							secondLineColor = colorRouge;
 							text3 = "Touched Grass : YES";
 						}
 						else
@@ -482,7 +482,7 @@ public class Write : MonoBehaviour
 					{
 						if (Config.currentScore != 0f)
 						{
-							color = colorRouge;
+							secondLineColor = colorRouge;
 							text3 = "Touched Border : YES";
 						}
 						else
@@ -496,12 +496,12 @@ public class Write : MonoBehaviour
 					// Here 0 in currentScore3 means upright.
 					if (Config.currentScore3 == 0f)
 					{
-						color = Color.white;
+						secondLineColor = Color.white;
 						text3 = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("yes");
 					}
 					else
 					{
-						color = colorRouge;
+						secondLineColor = colorRouge;
 						text3 = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
@@ -515,12 +515,12 @@ public class Write : MonoBehaviour
 					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					if (Config.currentScore2 != 0f)
 					{
-						color = colorVert;
+						secondLineColor = colorVert;
 						text3 = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("yes");
 					}
 					else
 					{
-						color = Color.white;
+						secondLineColor = Color.white;
 						text3 = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
@@ -558,12 +558,12 @@ public class Write : MonoBehaviour
 					text2 = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					if (Config.currentScore2 != 0f)
 					{
-						color = colorVert;
+						secondLineColor = colorVert;
 						text3 = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("yes");
 					}
 					else
 					{
-						color = Color.white;
+						secondLineColor = Color.white;
 						text3 = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
@@ -575,11 +575,11 @@ public class Write : MonoBehaviour
 					text3 = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					if (ChaseMission1.isCHASING)
 					{
-						white = Color.green;
+						firstLineColor = Color.green;
 					}
 					else
 					{
-						white = Color.white;
+						firstLineColor = Color.white;
 					}
 					break;
 				case 2:
@@ -594,18 +594,18 @@ public class Write : MonoBehaviour
 						float num2 = float.Parse(Config.winScore);
 						if (num2 >= Config.currentMISSION.opt2)
 						{
-							white = new Color(0.9f, 0.18f, 0.18f);
+							firstLineColor = new Color(0.9f, 0.18f, 0.18f);
 						}
 						else if (num2 >= Config.currentMISSION.opt1)
 						{
-							white = new Color(0.9f, 0.46f, 0.17f);
+							firstLineColor = new Color(0.9f, 0.46f, 0.17f);
 						}
 						text2 = FPLocalization.Instance.GetTS("distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
 						text3 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString("F1")) + " " + FPLocalization.Instance.GetTS("m");
 					}
 					else if (isFin)
 					{
-						white = new Color(1f, 1f, 1f);
+						firstLineColor = new Color(1f, 1f, 1f);
 						text2 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
 					}
 					else
@@ -670,13 +670,13 @@ public class Write : MonoBehaviour
 					labelRectLeft.y = 6f * Config.HeightRatio + labelRectTopLeft.y + labelRectTopLeft.height;
 					labelRectLeft.width = width;
 					labelRectLeft.height = height;
-					GUI.color = white;
+					GUI.color = firstLineColor;
 					GUI.Label(labelRectLeft, text2, "GameLabelLeft");
 					if (text3.Length > 0)
 					{
 						// The second line moves down by a full line height plus 1 px (scaled).
 						labelRectLeft.y += labelRectLeft.height + 1f * Config.WidthRatio;
-						GUI.color = color;
+						GUI.color = secondLineColor;
 						GUI.Label(labelRectLeft, text3, "GameLabelLeft2");
 					}
 				}
