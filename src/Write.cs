@@ -401,8 +401,8 @@ public class Write : MonoBehaviour
 					GUI.skin.GetStyle("GameLabelLeft2").padding.right = Mathf.RoundToInt(10f * Config.WidthRatio);
 					GUI.skin.GetStyle("GameLabelLeft2").normal.textColor = Color.white;
 				}
-				string text2 = string.Empty;
-				string text3 = string.Empty;
+				string firstLine = string.Empty;
+				string secondLine = string.Empty;
 				Color firstLineColor = Color.white;
 				Color secondLineColor = Color.white;
 				// Types 22 and 8 are handled inside the default branch. Any type that is not
@@ -413,7 +413,7 @@ public class Write : MonoBehaviour
 					switch (Config.currentMISSION.Type)
 					{
 					case 22:
-						text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
+						firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 						break;
 					case 8:
 						// A currentScore of -1 means no distance yet, which shows dashes. After
@@ -434,24 +434,24 @@ public class Write : MonoBehaviour
 							{
 								firstLineColor = new Color(0.9f, 0.46f, 0.17f);
 							}
-							text2 = FPLocalization.Instance.GetTS("distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
-							text3 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString("F1")) + " " + FPLocalization.Instance.GetTS("m");
+							firstLine = FPLocalization.Instance.GetTS("distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
+							secondLine = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString("F1")) + " " + FPLocalization.Instance.GetTS("m");
 						}
 						else if (isFin)
 						{
 							firstLineColor = new Color(1f, 1f, 1f);
-							text2 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
+							firstLine = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
 						}
 						else
 						{
-							text2 = FPLocalization.Instance.GetTS("distance") + " : -- " + FPLocalization.Instance.GetTS("m");
-							text3 = FPLocalization.Instance.GetTS("max_distance") + " : -- " + FPLocalization.Instance.GetTS("m");
+							firstLine = FPLocalization.Instance.GetTS("distance") + " : -- " + FPLocalization.Instance.GetTS("m");
+							secondLine = FPLocalization.Instance.GetTS("max_distance") + " : -- " + FPLocalization.Instance.GetTS("m");
 						}
 						break;
 					}
 					break;
 				case 5:
-					text2 = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
+					firstLine = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					// opt1 selects what the flag in currentScore refers to: 0 is the ring, 1 is
 					// grass, 2 is the border. Any other value leaves the second line empty.
 					if (Config.currentMISSION.opt1 == 0f)
@@ -459,11 +459,11 @@ public class Write : MonoBehaviour
 						if (Config.currentScore != 0f)
 						{
 							secondLineColor = colorRouge;
-							text3 = FPLocalization.Instance.GetTS("touched_ring") + " : " + FPLocalization.Instance.GetTS("yes");
+							secondLine = FPLocalization.Instance.GetTS("touched_ring") + " : " + FPLocalization.Instance.GetTS("yes");
 						}
 						else
 						{
-							text3 = FPLocalization.Instance.GetTS("touched_ring") + " : " + FPLocalization.Instance.GetTS("no");
+							secondLine = FPLocalization.Instance.GetTS("touched_ring") + " : " + FPLocalization.Instance.GetTS("no");
 						}
 					}
 					else if (Config.currentMISSION.opt1 == 1f)
@@ -471,11 +471,11 @@ public class Write : MonoBehaviour
 						if (Config.currentScore != 0f)
 						{
 							secondLineColor = colorRouge;
-							text3 = "Touched Grass : YES";
+							secondLine = "Touched Grass : YES";
 						}
 						else
 						{
-							text3 = "Touched Grass : NO";
+							secondLine = "Touched Grass : NO";
 						}
 					}
 					else if (Config.currentMISSION.opt1 == 2f)
@@ -483,96 +483,96 @@ public class Write : MonoBehaviour
 						if (Config.currentScore != 0f)
 						{
 							secondLineColor = colorRouge;
-							text3 = "Touched Border : YES";
+							secondLine = "Touched Border : YES";
 						}
 						else
 						{
-							text3 = "Touched Border : NO";
+							secondLine = "Touched Border : NO";
 						}
 					}
 					break;
 				case 39:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 1");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 1");
 					// Here 0 in currentScore3 means upright.
 					if (Config.currentScore3 == 0f)
 					{
 						secondLineColor = Color.white;
-						text3 = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("yes");
+						secondLine = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("yes");
 					}
 					else
 					{
 						secondLineColor = colorRouge;
-						text3 = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("no");
+						secondLine = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
 				case 34:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					break;
 				case 38:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					break;
 				case 35:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					if (Config.currentScore2 != 0f)
 					{
 						secondLineColor = colorVert;
-						text3 = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("yes");
+						secondLine = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("yes");
 					}
 					else
 					{
 						secondLineColor = Color.white;
-						text3 = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("no");
+						secondLine = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
 				case 40:
 					if (!NoEscapeRocket.single)
 					{
-						text2 = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
+						firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					}
 					else
 					{
-						text2 = FPLocalization.Instance.GetTS("vehicles_destroyed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
+						firstLine = FPLocalization.Instance.GetTS("vehicles_destroyed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					}
 					break;
 				case 25:
-					text2 = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
+					firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					break;
 				case 41:
-					text2 = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
+					firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					break;
 				case 37:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					break;
 				case 32:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					break;
 				case 33:
 					// The star count appears only while currentScore3 is 1. Otherwise no score
 					// line is drawn.
 					if (Config.currentScore3 == 1f)
 					{
-						text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
+						firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					}
 					break;
 				case 36:
-					text2 = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
+					firstLine = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					if (Config.currentScore2 != 0f)
 					{
 						secondLineColor = colorVert;
-						text3 = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("yes");
+						secondLine = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("yes");
 					}
 					else
 					{
 						secondLineColor = Color.white;
-						text3 = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("no");
+						secondLine = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
 				case 29:
-					text2 = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
+					firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					break;
 				case 26:
-					text2 = FPLocalization.Instance.GetTS("target_capture") + ": " + FPLocalization.Instance.NumberToLocalizedString(ChaseMission1.chasingProgress.ToString("f0")) + "%";
-					text3 = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
+					firstLine = FPLocalization.Instance.GetTS("target_capture") + ": " + FPLocalization.Instance.NumberToLocalizedString(ChaseMission1.chasingProgress.ToString("f0")) + "%";
+					secondLine = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					if (ChaseMission1.isCHASING)
 					{
 						firstLineColor = Color.green;
@@ -583,10 +583,10 @@ public class Write : MonoBehaviour
 					}
 					break;
 				case 2:
-					text2 = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
+					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					break;
 				case 31:
-					text2 = "Arrest progression : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore2 + "%");
+					firstLine = "Arrest progression : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore2 + "%");
 					break;
 				case 43:
 					if (!isFin && Config.currentScore != -1f)
@@ -600,67 +600,67 @@ public class Write : MonoBehaviour
 						{
 							firstLineColor = new Color(0.9f, 0.46f, 0.17f);
 						}
-						text2 = FPLocalization.Instance.GetTS("distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
-						text3 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString("F1")) + " " + FPLocalization.Instance.GetTS("m");
+						firstLine = FPLocalization.Instance.GetTS("distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
+						secondLine = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString("F1")) + " " + FPLocalization.Instance.GetTS("m");
 					}
 					else if (isFin)
 					{
 						firstLineColor = new Color(1f, 1f, 1f);
-						text2 = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
+						firstLine = FPLocalization.Instance.GetTS("max_distance") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("m");
 					}
 					else
 					{
-						text2 = FPLocalization.Instance.GetTS("distance") + " : -- " + FPLocalization.Instance.GetTS("m");
-						text3 = FPLocalization.Instance.GetTS("max_distance") + " : -- " + FPLocalization.Instance.GetTS("m");
+						firstLine = FPLocalization.Instance.GetTS("distance") + " : -- " + FPLocalization.Instance.GetTS("m");
+						secondLine = FPLocalization.Instance.GetTS("max_distance") + " : -- " + FPLocalization.Instance.GetTS("m");
 					}
 					break;
 				case 19:
 					if (Config.currentScore2 > 0f)
 					{
-						text3 = "Distance : " + Config.currentScore2.ToString("F1");
+						secondLine = "Distance : " + Config.currentScore2.ToString("F1");
 					}
 					if (Config.currentMISSION.opt1 == 1f)
 					{
-						text2 = "Wolf hurt : " + Config.currentScore;
+						firstLine = "Wolf hurt : " + Config.currentScore;
 					}
 					else
 					{
-						text2 = "Sheep hurt : " + Config.currentScore;
+						firstLine = "Sheep hurt : " + Config.currentScore;
 					}
 					break;
 				case 30:
-					text2 = FPLocalization.Instance.GetTS("explode_things") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 9");
+					firstLine = FPLocalization.Instance.GetTS("explode_things") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 9");
 					break;
 				case 27:
-					text2 = "Timeleft : " + Config.winScore + " sec";
-					text3 = "Animals down : " + Config.currentScore;
+					firstLine = "Timeleft : " + Config.winScore + " sec";
+					secondLine = "Animals down : " + Config.currentScore;
 					break;
 				case 28:
-					text2 = "Position : " + GarnonoUtils.NbToPos(Mathf.FloorToInt(Config.currentScore2));
+					firstLine = "Position : " + GarnonoUtils.NbToPos(Mathf.FloorToInt(Config.currentScore2));
 					break;
 				case 20:
-					text2 = "Collision Cars : " + Config.currentScore + string.Empty;
+					firstLine = "Collision Cars : " + Config.currentScore + string.Empty;
 					break;
 				case 23:
-					text2 = "Timeleft : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
-					text3 = "Car Accident : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + " " + FPLocalization.Instance.GetTS("m");
+					firstLine = "Timeleft : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
+					secondLine = "Car Accident : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + " " + FPLocalization.Instance.GetTS("m");
 					break;
 				}
 				// With no first line nothing is drawn, even if a second line was set.
-				if (text2.Length > 0)
+				if (firstLine.Length > 0)
 				{
 					Vector2 boxSize;
-					if (text3.Length > 0)
+					if (secondLine.Length > 0)
 					{
-						Vector2 firstLineSize = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
-						Vector2 secondLineSize = GUI.skin.GetStyle("GameLabelLeft2").CalcSize(new GUIContent(text3));
+						Vector2 firstLineSize = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(firstLine));
+						Vector2 secondLineSize = GUI.skin.GetStyle("GameLabelLeft2").CalcSize(new GUIContent(secondLine));
 						// The box takes the size of the wider of the two lines, so the longer text
 						// fits.
 						boxSize = ((!(firstLineSize.x < secondLineSize.x)) ? firstLineSize : secondLineSize);
 					}
 					else
 					{
-						boxSize = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(text2));
+						boxSize = GUI.skin.GetStyle("GameLabelLeft").CalcSize(new GUIContent(firstLine));
 					}
 					float width = boxSize.x + Mathf.RoundToInt(10f * Config.WidthRatio);
 					float height = boxSize.y + 6f * Config.WidthRatio;
@@ -671,13 +671,13 @@ public class Write : MonoBehaviour
 					labelRectLeft.width = width;
 					labelRectLeft.height = height;
 					GUI.color = firstLineColor;
-					GUI.Label(labelRectLeft, text2, "GameLabelLeft");
-					if (text3.Length > 0)
+					GUI.Label(labelRectLeft, firstLine, "GameLabelLeft");
+					if (secondLine.Length > 0)
 					{
 						// The second line moves down by a full line height plus 1 px (scaled).
 						labelRectLeft.y += labelRectLeft.height + 1f * Config.WidthRatio;
 						GUI.color = secondLineColor;
-						GUI.Label(labelRectLeft, text3, "GameLabelLeft2");
+						GUI.Label(labelRectLeft, secondLine, "GameLabelLeft2");
 					}
 				}
 				return;
