@@ -135,9 +135,9 @@ public class Write : MonoBehaviour
 		labelRectLeft = new Rect(0f, 0f, 0f, 0f);
 		// The arrow box scales with screen width. For example, a WidthRatio of 1.5 gives an 81 px
 		// square with its pivot at 40.5, 40.5.
-		float num = 54f * Config.WidthRatio;
-		radarRectTopLeft = new Rect(0f, 2f * Config.WidthRatio, num, num);
-		radarCenter = new Vector2(num / 2f, num / 2f);
+		float arrowSize = 54f * Config.WidthRatio;
+		radarRectTopLeft = new Rect(0f, 2f * Config.WidthRatio, arrowSize, arrowSize);
+		radarCenter = new Vector2(arrowSize / 2f, arrowSize / 2f);
 		radarFrom = GameObject.Find("Player").transform;
 		myParam2Point = new Param2Point();
 		isFin = false;
@@ -422,15 +422,15 @@ public class Write : MonoBehaviour
 						{
 							// winScore must hold a number here, since float.Parse throws on
 							// anything else.
-							float num = float.Parse(Config.winScore);
+							float distance = float.Parse(Config.winScore);
 							// opt2 is tested first, so the higher threshold wins. At or above opt2
 							// the line is red; between opt1 and opt2 it is orange; below opt1 it
 							// stays white.
-							if (num >= Config.currentMISSION.opt2)
+							if (distance >= Config.currentMISSION.opt2)
 							{
 								firstLineColor = new Color(0.9f, 0.18f, 0.18f);
 							}
-							else if (num >= Config.currentMISSION.opt1)
+							else if (distance >= Config.currentMISSION.opt1)
 							{
 								firstLineColor = new Color(0.9f, 0.46f, 0.17f);
 							}
@@ -591,12 +591,12 @@ public class Write : MonoBehaviour
 				case 43:
 					if (!isFin && Config.currentScore != -1f)
 					{
-						float num2 = float.Parse(Config.winScore);
-						if (num2 >= Config.currentMISSION.opt2)
+						float distance = float.Parse(Config.winScore);
+						if (distance >= Config.currentMISSION.opt2)
 						{
 							firstLineColor = new Color(0.9f, 0.18f, 0.18f);
 						}
-						else if (num2 >= Config.currentMISSION.opt1)
+						else if (distance >= Config.currentMISSION.opt1)
 						{
 							firstLineColor = new Color(0.9f, 0.46f, 0.17f);
 						}
