@@ -220,14 +220,14 @@ public class MapGui : MonoBehaviour {
 					GUI.Label( new Rect( rmi.x , rmi.y + rmi.height *0.1f , rmi.width , wStar ) , FPLocalization.Instance.NumberToLocalizedString(ta.nbMission.ToString()),"GameLabelMission");
 					
 					// This is the mission's index into tabStar, not a star count.
-					int nbStar = GarnonoUtils.MissionGetPosFromId(ta.ID);
+					int missionIndex = GarnonoUtils.MissionGetPosFromId(ta.ID);
 					Rect rs = new Rect(0,0,wStar,wStar);
 					
 					rs.y = rmi.y + rmi.height*0.6f ;
 					// The three stars are drawn left, right, then middle, lighting up for more
 					// than 0, more than 2 and more than 1 stars.
 					rs.x = rmi.x + rmi.width/2 - wStar*1.5f;
-					if( manageMission.tabStar[nbStar] > 0 )
+					if( manageMission.tabStar[missionIndex] > 0 )
 					{
 						GUI.DrawTexture(rs , txtStarOn);
 					}
@@ -237,7 +237,7 @@ public class MapGui : MonoBehaviour {
 					}
 					
 					rs.x = rmi.x + rmi.width/2 + wStar*0.5f;
-					if( manageMission.tabStar[nbStar] > 2 )
+					if( manageMission.tabStar[missionIndex] > 2 )
 					{
 						GUI.DrawTexture(rs , txtStarOn);
 					}
@@ -247,7 +247,7 @@ public class MapGui : MonoBehaviour {
 					}
 					
 					rs.x = rmi.x + rmi.width/2 - wStar/2;
-					if( manageMission.tabStar[nbStar] > 1 )
+					if( manageMission.tabStar[missionIndex] > 1 )
 					{
 						GUI.DrawTexture(rs , txtStarOn);
 					}
