@@ -52,16 +52,16 @@ public class Gyrophare : MonoBehaviour {
 
 	void Update () {
 		time+=Time.deltaTime*15f;
-		float MaxBrightTMP=MaxBright/2;
-		float reductionBright=MaxBrightTMP+MaxBrightTMP*Mathf.Sin(time);
+		float halfBright=MaxBright/2;
+		float reductionBright=halfBright+halfBright*Mathf.Sin(time);
 		if(red){red.brightness=reductionBright;}
 		if(red2){red2.brightness=reductionBright;}
 		
-		reductionBright=MaxBrightTMP+MaxBrightTMP*Mathf.Sin(time+Mathf.PI/2);
+		reductionBright=halfBright+halfBright*Mathf.Sin(time+Mathf.PI/2);
 		if(white){white.brightness=reductionBright;}
 		if(white2){white2.brightness=reductionBright;}
 		
-		reductionBright=MaxBrightTMP+MaxBrightTMP*Mathf.Sin(time+Mathf.PI);
+		reductionBright=halfBright+halfBright*Mathf.Sin(time+Mathf.PI);
 		if(blue){blue.brightness=reductionBright;}
 		if(blue2){blue2.brightness=reductionBright;}
 	}
