@@ -9,13 +9,13 @@ public class Clignote : MonoBehaviour {
 	public Color colorWarn;
 	
 	public bool isWarning=true;
-	private Renderer allRenderer;
+	private Renderer myRenderer;
 	
 	private bool trigger;
 	
 	void Start () {
 		trigger=false;
-		allRenderer=GetComponent<Renderer>();
+		myRenderer=GetComponent<Renderer>();
 		if(isWarning)Warn1();
 	}
 
@@ -51,6 +51,6 @@ public class Clignote : MonoBehaviour {
 	
 	void changeColor(Color colorTmp){
 
-		allRenderer.material.color =colorTmp;
+		myRenderer.material.color =colorTmp;
 	}
 }
