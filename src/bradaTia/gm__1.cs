@@ -45,9 +45,9 @@ public class gm__1 : MonoBehaviour {
 		string returnPath;
 		returnPath = theGameObject.name;
 		returnPath = gmst_getThePath_temp (theGameObject, returnPath);
-		Text theTheCmd = theGameObject.GetComponent<Text>();
-		if (theTheCmd != null) {
-			returnPath = returnPath + "----Text->" + theTheCmd.text;
+		Text label = theGameObject.GetComponent<Text>();
+		if (label != null) {
+			returnPath = returnPath + "----Text->" + label.text;
 		}
 
 		return returnPath;
@@ -57,10 +57,10 @@ public class gm__1 : MonoBehaviour {
 	{
 		// Each step puts the parent name in front, so recursion depth equals hierarchy depth and
 		// stops at the root.
-		Transform personTransform = theGameObject.transform.parent;
-		if (personTransform != null) {
-			returnPath = personTransform.name + "/" + returnPath;
-			returnPath = gmst_getThePath_temp (personTransform.gameObject, returnPath);
+		Transform parent = theGameObject.transform.parent;
+		if (parent != null) {
+			returnPath = parent.name + "/" + returnPath;
+			returnPath = gmst_getThePath_temp (parent.gameObject, returnPath);
 		}
 		return returnPath;
 	}
@@ -114,15 +114,15 @@ public class gm__1 : MonoBehaviour {
 	public static void gmst_showAllPath()
 	{
 		string returnPath="";
-		int theI = 0;
+		int index = 0;
 
 
 		// FindObjectsOfTypeAll also returns inactive objects and loaded assets, not only active
 		// scene objects.
 		foreach (GameObject obj in UnityEngine.Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[])
 		{
-			MonoBehaviour.print(theI + "==gmst_showAllPath==>" + gmst_getThePath (obj));
-			theI=theI+1;
+			MonoBehaviour.print(index + "==gmst_showAllPath==>" + gmst_getThePath (obj));
+			index=index+1;
 
 		}
 
@@ -156,7 +156,7 @@ public class gm__1 : MonoBehaviour {
 	public static void gmst_findChangeText2(GameObject theGameObj,string theStringObj,string theText,int mode = 0)
 	{
 
-		Text theTheCmd;
+		Text label;
 		if (theGameObj == null)
 		{
 			Debug.Log("gMi_findChangeText-->willFindThe-->" + theStringObj);
@@ -167,8 +167,8 @@ public class gm__1 : MonoBehaviour {
 				Debug.Log("gMi_findChangeText-->fail-->no GameOBJ-->" + theStringObj);
 				return ;
 			}
-			theTheCmd = go.GetComponent<Text>();
-			if (theTheCmd == null)
+			label = go.GetComponent<Text>();
+			if (label == null)
 			{
 				Debug.Log("gMi_findChangeText-->fail-->no Text-->" + theStringObj);
 				return ;
@@ -178,15 +178,15 @@ public class gm__1 : MonoBehaviour {
 		{
 			Debug.Log("gMi_findChangeText-->transform.Find-->willFindThe-->" + theStringObj);
 
-			Transform tt = theGameObj.transform.Find(theStringObj);
-			if (tt == null)
+			Transform found = theGameObj.transform.Find(theStringObj);
+			if (found == null)
 			{
 				Debug.Log("gMi_findChangeText-->fail-->no GameOBJ-->" + theStringObj);
 				return ;
 			}	
 
-			theTheCmd = tt.gameObject.GetComponent<Text>();	
-			if (theTheCmd == null)
+			label = found.gameObject.GetComponent<Text>();	
+			if (label == null)
 			{
 				Debug.Log("gMi_findChangeText-->fail-->no Text-->" + theStringObj);
 				return ;
@@ -194,7 +194,7 @@ public class gm__1 : MonoBehaviour {
 		}
 
 
-		theTheCmd.text = theText;
+		label.text = theText;
 
 
 		// Mode 0, or any value outside 1 to 9, leaves the alignment unchanged. Modes 1 to 9 go row
@@ -204,31 +204,31 @@ public class gm__1 : MonoBehaviour {
 		case 0:
 			break;
 		case 1:
-			theTheCmd.alignment = TextAnchor.UpperLeft;
+			label.alignment = TextAnchor.UpperLeft;
 			break;
 		case 2:
-			theTheCmd.alignment = TextAnchor.UpperCenter;
+			label.alignment = TextAnchor.UpperCenter;
 			break;
 		case 3:
-			theTheCmd.alignment = TextAnchor.UpperRight;
+			label.alignment = TextAnchor.UpperRight;
 			break;
 		case 4:
-			theTheCmd.alignment = TextAnchor.MiddleLeft;
+			label.alignment = TextAnchor.MiddleLeft;
 			break;
 		case 5:
-			theTheCmd.alignment = TextAnchor.MiddleCenter;
+			label.alignment = TextAnchor.MiddleCenter;
 			break;
 		case 6:
-			theTheCmd.alignment = TextAnchor.MiddleRight;
+			label.alignment = TextAnchor.MiddleRight;
 			break;
 		case 7:
-			theTheCmd.alignment = TextAnchor.LowerLeft;
+			label.alignment = TextAnchor.LowerLeft;
 			break;
 		case 8:
-			theTheCmd.alignment = TextAnchor.LowerCenter;
+			label.alignment = TextAnchor.LowerCenter;
 			break;
 		case 9:
-			theTheCmd.alignment = TextAnchor.LowerRight;
+			label.alignment = TextAnchor.LowerRight;
 			break;
 		}
 
