@@ -38,9 +38,9 @@ public class gm__2 : MonoBehaviour {
 		string returnPath;
 		returnPath = theGameObject.name;
 		returnPath = gmst_getThePath_temp (theGameObject, returnPath);
-		Text theTheCmd = theGameObject.GetComponent<Text>();
-		if (theTheCmd != null) {
-			returnPath = returnPath + "----Text->" + theTheCmd.text;
+		Text label = theGameObject.GetComponent<Text>();
+		if (label != null) {
+			returnPath = returnPath + "----Text->" + label.text;
 		}
 
 		return returnPath;
@@ -48,10 +48,10 @@ public class gm__2 : MonoBehaviour {
 	//-----------------------------------
 	private static string gmst_getThePath_temp(GameObject theGameObject,string returnPath)
 	{
-		Transform personTransform = theGameObject.transform.parent;
-		if (personTransform != null) {
-			returnPath = personTransform.name + "/" + returnPath;
-			returnPath = gmst_getThePath_temp (personTransform.gameObject, returnPath);
+		Transform parent = theGameObject.transform.parent;
+		if (parent != null) {
+			returnPath = parent.name + "/" + returnPath;
+			returnPath = gmst_getThePath_temp (parent.gameObject, returnPath);
 		}
 		return returnPath;
 	}
@@ -104,14 +104,14 @@ public class gm__2 : MonoBehaviour {
 	public static void gmst_showAllPath()
 	{
 		string returnPath="";
-		int theI = 0;
+		int index = 0;
 
 
 		// This includes inactive objects and loaded assets as well as scene objects.
 		foreach (GameObject obj in UnityEngine.Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[])
 		{
-			MonoBehaviour.print(theI + "==gmst_showAllPath==>" + gmst_getThePath (obj));
-			theI=theI+1;
+			MonoBehaviour.print(index + "==gmst_showAllPath==>" + gmst_getThePath (obj));
+			index=index+1;
 
 		}
 
@@ -144,7 +144,7 @@ public class gm__2 : MonoBehaviour {
 	public static void gmst_findChangeText2(GameObject theGameObj,string theStringObj,string theText,int mode = 0)
 	{
 
-		Text theTheCmd;
+		Text label;
 		if (theGameObj == null)
 		{
 			Debug.Log("gMi_findChangeText-->willFindThe-->" + theStringObj);
@@ -155,8 +155,8 @@ public class gm__2 : MonoBehaviour {
 				Debug.Log("gMi_findChangeText-->fail-->no GameOBJ-->" + theStringObj);
 				return ;
 			}
-			theTheCmd = go.GetComponent<Text>();
-			if (theTheCmd == null)
+			label = go.GetComponent<Text>();
+			if (label == null)
 			{
 				Debug.Log("gMi_findChangeText-->fail-->no Text-->" + theStringObj);
 				return ;
@@ -166,15 +166,15 @@ public class gm__2 : MonoBehaviour {
 		{
 			Debug.Log("gMi_findChangeText-->transform.Find-->willFindThe-->" + theStringObj);
 
-			Transform tt = theGameObj.transform.Find(theStringObj);
-			if (tt == null)
+			Transform found = theGameObj.transform.Find(theStringObj);
+			if (found == null)
 			{
 				Debug.Log("gMi_findChangeText-->fail-->no GameOBJ-->" + theStringObj);
 				return ;
 			}	
 
-			theTheCmd = tt.gameObject.GetComponent<Text>();	
-			if (theTheCmd == null)
+			label = found.gameObject.GetComponent<Text>();	
+			if (label == null)
 			{
 				Debug.Log("gMi_findChangeText-->fail-->no Text-->" + theStringObj);
 				return ;
@@ -182,7 +182,7 @@ public class gm__2 : MonoBehaviour {
 		}
 
 
-		theTheCmd.text = theText;
+		label.text = theText;
 
 
 		// Out-of-range modes leave the alignment as it was. Values 1 to 9 cover upper, middle and
@@ -192,31 +192,31 @@ public class gm__2 : MonoBehaviour {
 		case 0:
 			break;
 		case 1:
-			theTheCmd.alignment = TextAnchor.UpperLeft;
+			label.alignment = TextAnchor.UpperLeft;
 			break;
 		case 2:
-			theTheCmd.alignment = TextAnchor.UpperCenter;
+			label.alignment = TextAnchor.UpperCenter;
 			break;
 		case 3:
-			theTheCmd.alignment = TextAnchor.UpperRight;
+			label.alignment = TextAnchor.UpperRight;
 			break;
 		case 4:
-			theTheCmd.alignment = TextAnchor.MiddleLeft;
+			label.alignment = TextAnchor.MiddleLeft;
 			break;
 		case 5:
-			theTheCmd.alignment = TextAnchor.MiddleCenter;
+			label.alignment = TextAnchor.MiddleCenter;
 			break;
 		case 6:
-			theTheCmd.alignment = TextAnchor.MiddleRight;
+			label.alignment = TextAnchor.MiddleRight;
 			break;
 		case 7:
-			theTheCmd.alignment = TextAnchor.LowerLeft;
+			label.alignment = TextAnchor.LowerLeft;
 			break;
 		case 8:
-			theTheCmd.alignment = TextAnchor.LowerCenter;
+			label.alignment = TextAnchor.LowerCenter;
 			break;
 		case 9:
-			theTheCmd.alignment = TextAnchor.LowerRight;
+			label.alignment = TextAnchor.LowerRight;
 			break;
 		}
 
