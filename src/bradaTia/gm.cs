@@ -15,9 +15,9 @@ namespace bradaTia {
             // has a Text.
             string returnPath = gmst_getThePath_temp(theGameObject, theGameObject.name);
 
-            Text wantSeeText = theGameObject.GetComponent<Text>();
-            if (wantSeeText != null) {
-                returnPath += "----Text->" + wantSeeText.text;
+            Text label = theGameObject.GetComponent<Text>();
+            if (label != null) {
+                returnPath += "----Text->" + label.text;
             }
 
             return returnPath;
@@ -26,10 +26,10 @@ namespace bradaTia {
         /// Recursion depth equals the hierarchy depth and stops at a root, whose parent is null.
         /// </summary>
         static string gmst_getThePath_temp(GameObject theGameObject, string returnPath) {
-            Transform pathFatherTransform = theGameObject.transform.parent;
-            if (pathFatherTransform != null) {
-                returnPath = pathFatherTransform.name + "/" + returnPath;
-                returnPath = gmst_getThePath_temp(pathFatherTransform.gameObject, returnPath);
+            Transform parent = theGameObject.transform.parent;
+            if (parent != null) {
+                returnPath = parent.name + "/" + returnPath;
+                returnPath = gmst_getThePath_temp(parent.gameObject, returnPath);
             }
             return returnPath;
         }
@@ -72,13 +72,13 @@ namespace bradaTia {
         static public void gmst_showAllPath() {
             // Resources.FindObjectsOfTypeAll also returns inactive objects and assets that are not
             // in any scene, so the list can be far longer than the visible hierarchy.
-            GameObject[] obj = Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[];
+            GameObject[] allObjects = Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[];
 
             string getJson = "";
-            int dsds = 0;
-            foreach (var o in obj) {
-                print(dsds + "==gmst_showAllPath==>" + gmst_getThePath(o));
-                dsds++;
+            int index = 0;
+            foreach (var o in allObjects) {
+                print(index + "==gmst_showAllPath==>" + gmst_getThePath(o));
+                index++;
 
             }
             Debug.Log("-->" + getJson);
@@ -89,10 +89,8 @@ namespace bradaTia {
                 Debug.Log("Ugui_gm_getGameObjectScript-->fail-->no GameOBJ-->");
                 return;
             }
-            Component[] cs;
-            Component[] csTemp = the_gameObject.transform.GetComponents<Component>();
-            cs = csTemp;
-            for (var i = 0; i < cs.Length; i++) Debug.Log("Ugui_getGameObjectScript-->" + cs[i]);
+            Component[] components = the_gameObject.transform.GetComponents<Component>();
+            for (var i = 0; i < components.Length; i++) Debug.Log("Ugui_getGameObjectScript-->" + components[i]);
         }
 
         public static void gmst_findChangeText2(GameObject theGameObj, string theStringObj, string theText, int mode = 0) {
@@ -101,9 +99,9 @@ namespace bradaTia {
                 Debug.Log("gMi_findChangeText-->willFindThe-->" + theStringObj);
                 // GameObject.Find searches only active objects, and theStringObj may be a name or
                 // a "/" path.
-                GameObject findTheObjFather = GameObject.Find(theStringObj);
-                if (findTheObjFather != null) {
-                    theGameObjectText = findTheObjFather.GetComponent<Text>();
+                GameObject go = GameObject.Find(theStringObj);
+                if (go != null) {
+                    theGameObjectText = go.GetComponent<Text>();
                     if (theGameObjectText == null) {
                         Debug.Log("gMi_findChangeText-->fail-->no Text-->" + theStringObj);
                         return;
@@ -116,9 +114,9 @@ namespace bradaTia {
                 Debug.Log("gMi_findChangeText-->transform.Find-->willFindThe-->" + theStringObj);
                 // Transform.Find searches below theGameObj only, using a child name or a relative
                 // path, and also finds inactive children.
-                Transform findTheObj = theGameObj.transform.Find(theStringObj);
-                if (findTheObj != null) {
-                    theGameObjectText = findTheObj.gameObject.GetComponent<Text>();
+                Transform found = theGameObj.transform.Find(theStringObj);
+                if (found != null) {
+                    theGameObjectText = found.gameObject.GetComponent<Text>();
                     if (theGameObjectText == null) {
                         Debug.Log("gMi_findChangeText-->fail-->no Text-->" + theStringObj);
                         return;
@@ -164,25 +162,25 @@ namespace bradaTia {
         }
 
         public static void lz_gmst_GetTextFromChild(GameObject the_gameObject) {
-            int Temp_i = 0;
+            int textCount = 0;
             // Passing true includes inactive children, and the result also contains
             // the_gameObject's own Transform.
-            Transform[] ChildTransform = the_gameObject.GetComponentsInChildren<Transform>(true);
-            foreach (Transform child in ChildTransform) {
+            Transform[] children = the_gameObject.GetComponentsInChildren<Transform>(true);
+            foreach (Transform child in children) {
                 if (child.gameObject.GetComponent<Text>() != null) {
                     Debug.Log("Lz_Ugui_gm_      --FatherName:" + the_gameObject.name +
                         "          ChildName:" + child.name +
                         "      Text:" + child.gameObject.GetComponent<Text>().text
                     );
-                    Temp_i++;
+                    textCount++;
                 }
             }
-            // Temp_i counts only objects that carry a Text, so 0 means no label anywhere in the
+            // textCount counts only objects that carry a Text, so 0 means no label anywhere in the
             // subtree.
-            if (Temp_i == 0) {
+            if (textCount == 0) {
                 Debug.Log("Lz_Ugui_gm_GetTextFromChild  Sorry I Can't Find Text with this GameObj");
             } else {
-                Debug.Log("Lz_Ugui_gm_GetTextFromChild  Query completed, " + Temp_i.ToString() + " locations found");
+                Debug.Log("Lz_Ugui_gm_GetTextFromChild  Query completed, " + textCount.ToString() + " locations found");
             }
         }
     }
