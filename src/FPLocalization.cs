@@ -225,10 +225,10 @@ public class FPLocalization : MonoBehaviour
 
         // Matches at any depth; each entry's key is its first attribute, whatever that attribute
         // is named.
-        XmlNodeList SingleStrings = doc.GetElementsByTagName("string");
-        XmlNodeList ArrayStrings = doc.GetElementsByTagName("string-array");
+        XmlNodeList stringNodes = doc.GetElementsByTagName("string");
+        XmlNodeList arrayNodes = doc.GetElementsByTagName("string-array");
 
-        foreach (XmlNode node in SingleStrings)
+        foreach (XmlNode node in stringNodes)
         {
             try
             {
@@ -255,33 +255,31 @@ public class FPLocalization : MonoBehaviour
             }
         }
 
-        foreach (XmlNode AR in ArrayStrings)
+        foreach (XmlNode arrayNode in arrayNodes)
         {
-            if (AR.NodeType != XmlNodeType.Comment)
+            if (arrayNode.NodeType != XmlNodeType.Comment)
             {
-                XmlNodeList ARNodes = AR.ChildNodes;
-
-                List<string> arraySrings = new List<string>();
-                foreach (XmlNode A in ARNodes)
+                List<string> items = new List<string>();
+                foreach (XmlNode item in arrayNode.ChildNodes)
                 {
-                    if (A.NodeType != XmlNodeType.Comment)
+                    if (item.NodeType != XmlNodeType.Comment)
                     {
                         if (ISOLanguage != "ar")
                         {
 
-                            arraySrings.Add(UnescapeString(A.InnerText.Trim()));
+                            items.Add(UnescapeString(item.InnerText.Trim()));
                         }
                         else
                         {
 
                             // Array items are trimmed, unlike single strings, and shaped with
                             // ArabicFixer's default options.
-                            arraySrings.Add(ArabicFixer.Fix(UnescapeString(A.InnerText.Trim())));
+                            items.Add(ArabicFixer.Fix(UnescapeString(item.InnerText.Trim())));
                         }
                     }
                 }
                 // A duplicate array name throws here, ending Awake before FontCleanup.
-                this.ArrayStrings.Add(AR.Attributes[0].Value, arraySrings);
+                this.ArrayStrings.Add(arrayNode.Attributes[0].Value, items);
             }
         }
 
@@ -305,20 +303,20 @@ public class FPLocalization : MonoBehaviour
     /// </summary>
     public string LocalizedNumbers(string inNumbers)
     {
-        string _local_string = string.Empty;
+        string localized = string.Empty;
 
         for (int i = 0; i < inNumbers.Length; i++)
         {
             if (char.IsDigit(inNumbers[i]))
             {
-                _local_string += ArrayStrings["numbers"][int.Parse(inNumbers[i].ToString())];
+                localized += ArrayStrings["numbers"][int.Parse(inNumbers[i].ToString())];
             }
             else
             {
-                _local_string += inNumbers[i];
+                localized += inNumbers[i];
             }
         }
-        return _local_string;
+        return localized;
     }
 
     string UnescapeString(string input)
