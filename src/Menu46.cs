@@ -86,8 +86,8 @@ public class Menu46 : MonoBehaviour {
         try {
             // Passing true includes inactive children, so buttons that start hidden are still
             // found and kept off.
-            Transform[] components=GameObject.Find("Canvas").GetComponentsInChildren<Transform>(true);
-            foreach (Transform item in components) {
+            Transform[] canvasTransforms=GameObject.Find("Canvas").GetComponentsInChildren<Transform>(true);
+            foreach (Transform item in canvasTransforms) {
                 if (item.name == ("btFB")) {
                     item.gameObject.SetActive(false);
                     continue;
@@ -119,7 +119,7 @@ public class Menu46 : MonoBehaviour {
         // The inset scales with WidthRatio. With a ratio of 1 it is 175 wide and 280 high (1.6
         // times the width).
         GUITexture tex=(GUITexture)IASi6.GetComponent(typeof(GUITexture));
-        AdSizeI6 =(float) (175f*Config.WidthRatio);
+        AdSizeI6 =175f*Config.WidthRatio;
         float AdSizeW=AdSizeI6*1.0f;
        
         float AdSizeH=AdSizeI6*1.6f;
@@ -316,8 +316,8 @@ public class Menu46 : MonoBehaviour {
 		int TotalStar=0;
 		for(int i=0;i<Config.AllMissions.Count;i++){
 		
-			int missR=PlayerPrefs.GetInt("mission_"+Config.AllMissions[i].Id.ToString(),0);
-			TotalStar+=missR;
+			int missionStars=PlayerPrefs.GetInt("mission_"+Config.AllMissions[i].Id.ToString(),0);
+			TotalStar+=missionStars;
 		}
 		
 
