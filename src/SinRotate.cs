@@ -6,14 +6,14 @@ public class SinRotate : MonoBehaviour
 
 	private float timeX = 0f;
 
-	private float Init = 0f;
+	private float startAngleY = 0f;
 	public float HzX = 1f;
 	public float DistX = 45f;
 
 	void Start ()
 	{
 		thisTransform = transform;
-		Init = transform.eulerAngles.y;
+		startAngleY = transform.eulerAngles.y;
 	}
 	
 	void Update ()
@@ -25,11 +25,11 @@ public class SinRotate : MonoBehaviour
 			timeX -= 2f*Mathf.PI;
 		}
 
-		// DistX 45 swings ±45 degrees around Init. HzX 1 gives a period of 2π, about 6.3 seconds.
-		float posX = (Mathf.Sin(timeX) * DistX)+Init;
+		// DistX 45 swings ±45 degrees around startAngleY. HzX 1 gives a period of 2π, about 6.3 seconds.
+		float angleY = (Mathf.Sin(timeX) * DistX)+startAngleY;
 
-		Vector3 tpos = thisTransform.localEulerAngles;
-		tpos.y = posX;
-		thisTransform.localEulerAngles = tpos;
+		Vector3 angles = thisTransform.localEulerAngles;
+		angles.y = angleY;
+		thisTransform.localEulerAngles = angles;
 	}
 }
