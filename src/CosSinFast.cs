@@ -9,7 +9,7 @@ public static class CosSinFast
 
     static float[] mSin;
     static float[] mCos;
-    static float mconst;
+    static float indexPerRadian;
 
     public static void InitTab()
     {
@@ -17,16 +17,16 @@ public static class CosSinFast
         mSin = new float[lookupTableSize];
 
         // Radians-to-index factor, 1024 / 2π ≈ 162.97, so π maps to index 512.
-        mconst = lookupTableSize / Config.TwoPi;
+        indexPerRadian = lookupTableSize / Config.TwoPi;
 
-        var mstep = Config.TwoPi / lookupTableSize;
+        var angleStep = Config.TwoPi / lookupTableSize;
 
         float angle = 0f;
         for (var i = 0; i < lookupTableSize; i++)
         {
             mSin[i] = Mathf.Sin(angle);
             mCos[i] = Mathf.Cos(angle);
-            angle += mstep;
+            angle += angleStep;
         }
 
     }
@@ -37,12 +37,12 @@ public static class CosSinFast
 
         //index = 0; radians = 0
         //index = lookupTableSize; radians = TWO_PI
-        return mSin[Mathf.Clamp(Mathf.FloorToInt(radians * mconst), 0 , lookupTableSize-1)];
+        return mSin[Mathf.Clamp(Mathf.FloorToInt(radians * indexPerRadian), 0 , lookupTableSize-1)];
     }
 
     public static float Cose(float radians)
     {
         radians = Mathf.Repeat(radians, Config.TwoPi);
-        return mCos[Mathf.Clamp(Mathf.FloorToInt(radians * mconst), 0, lookupTableSize - 1)];
+        return mCos[Mathf.Clamp(Mathf.FloorToInt(radians * indexPerRadian), 0, lookupTableSize - 1)];
     }
 }
