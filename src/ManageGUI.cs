@@ -184,27 +184,27 @@ public class ManageGUI : MonoBehaviour
 		// The accelerator is 1.27 pad heights tall and 0.62 of that wide. For example, a 203 pad
 		// gives about 258 by 160.
 		size_AccX = size_AccY * 0.62f;
-		float posX_Left = pad_32;
+		float posX = pad_32;
 		// Left-handed mode mirrors the accelerator, pad and break button to the other side.
 		if(Config.leftHand)
-			posX_Left = Screen.width - pad_32 - size_AccX;
+			posX = Screen.width - pad_32 - size_AccX;
 		
-		guiLeftPad.pixelInset = new Rect(posX_Left, pad_16 + paddingTop, size_AccX, size_AccY);		
+		guiLeftPad.pixelInset = new Rect(posX, pad_16 + paddingTop, size_AccX, size_AccY);		
 		padLeftPad.StartMe(size_Pad);
 	
 	    //RIGHT
-		posX_Left = Screen.width - size_Pad - pad_32;
+		posX = Screen.width - size_Pad - pad_32;
 		if(Config.leftHand)
-			posX_Left = pad_32;
+			posX = pad_32;
 
-		guiRightPad.pixelInset = new Rect(posX_Left, pad_32 + paddingTop, size_Pad, size_Pad);
+		guiRightPad.pixelInset = new Rect(posX, pad_32 + paddingTop, size_Pad, size_Pad);
 		padRightPad.StartMe(size_Pad);
 		
-		posX_Left = pad_32 + size_AccX + pad_32;
+		posX = pad_32 + size_AccX + pad_32;
 		if(Config.leftHand)
-			posX_Left = Screen.width - size_AccX - pad_32 - pad_32 - size_OneBTX * 1.2f;
+			posX = Screen.width - size_AccX - pad_32 - pad_32 - size_OneBTX * 1.2f;
 
-		guiBreak.pixelInset = new Rect(posX_Left, pad_32 + paddingTop, size_OneBTX * 1.2f, size_OneBTX * 1.2f);
+		guiBreak.pixelInset = new Rect(posX, pad_32 + paddingTop, size_OneBTX * 1.2f, size_OneBTX * 1.2f);
 		buttonBreak.StartMe();
 				
 		float sizeMap = size_Pad * 0.72f;
@@ -358,13 +358,13 @@ public class ManageGUI : MonoBehaviour
 		{
 			CreateSuc = false;
 			obj = new GameObject("AdsBtn");
-			GameObject texttt = new GameObject("AdsBtntext");
+			GameObject textObject = new GameObject("AdsBtntext");
 			// This needs a GarageButton object in the scene. If it is absent, the exception is
 			// caught and the button never pulses.
 			obj.transform.parent = GameObject.Find("GarageButton").transform;
-			texttt.transform.parent = obj.transform;
+			textObject.transform.parent = obj.transform;
 
-			Text text = texttt.AddComponent<Text>();
+			Text text = textObject.AddComponent<Text>();
 			text.text = "免费星星";
 			text.font = changeFont.MyFont;
 			text.alignment = TextAnchor.MiddleCenter;
@@ -372,7 +372,7 @@ public class ManageGUI : MonoBehaviour
 
 			obj.transform.position = new Vector3(Screen.width/2, Screen.height - 70, 0f);
 			obj.AddComponent<CanvasRenderer>();
-			texttt.AddComponent<CanvasRenderer>();
+			textObject.AddComponent<CanvasRenderer>();
 			img = obj.gameObject.GetComponent<Image>();
 			if (img == null) img = obj.gameObject.AddComponent<Image>();
 			// Color takes values from 0 to 1, so 255 saturates to white.
