@@ -31,12 +31,12 @@ public class ManageQuality : MonoBehaviour {
 	float GrassDistance ;
 	bool Anisotropic ;
 	
-	float refreshObjectQualityHZ = 1 ;
+	float refreshObjectQualityPeriod = 1 ;
 	
 	void Awake()
 	{
 		// Starts at the refresh period so the first Update already raises the refresh flag.
-		Config.refreshObjectQualityTime = refreshObjectQualityHZ;
+		Config.refreshObjectQualityTime = refreshObjectQualityPeriod;
 		
 		allTerrain = FindObjectsOfType<Terrain>();
 		mainCamera = Camera.main;
@@ -76,7 +76,7 @@ public class ManageQuality : MonoBehaviour {
 	void Update () 
 	{
 		Config.refreshObjectQualityTime += Time.deltaTime;
-		if(Config.refreshObjectQualityTime > refreshObjectQualityHZ )
+		if(Config.refreshObjectQualityTime > refreshObjectQualityPeriod )
 		{
 			// The flag stays true for one frame only, since the next Update clears it unless the
 			// timer runs out again.
@@ -90,48 +90,48 @@ public class ManageQuality : MonoBehaviour {
 	}
 	
 	
-	public void SetQuality(float i)
+	public void SetQuality(float quality)
 	{
 		
-		if(Config.DEBUG)Debug.Log("QUALITY : " + i ) ;
+		if(Config.DEBUG)Debug.Log("QUALITY : " + quality ) ;
 		
 		PixelError = GarnonoUtils.QualityToV3 ( PixelError_C ) ;
 		BaseMapDistance = GarnonoUtils.QualityToV3 ( BaseMapDistance_C ) ;
 		// For example, a factor of 0.5 gives a tree distance of 1250, halfway between 500 and
 		// 2000.
-		TreeDistance = Mathf.Lerp( TreeDistance_C.x , TreeDistance_C.y , i) ;
-		TreeBillboard = Mathf.Lerp( TreeBillboard_C.x , TreeBillboard_C.y , i) ;
-		TreeFadeBillboard = Mathf.Lerp( TreeFadeBillboard_C.x , TreeFadeBillboard_C.y , i) ;
+		TreeDistance = Mathf.Lerp( TreeDistance_C.x , TreeDistance_C.y , quality) ;
+		TreeBillboard = Mathf.Lerp( TreeBillboard_C.x , TreeBillboard_C.y , quality) ;
+		TreeFadeBillboard = Mathf.Lerp( TreeFadeBillboard_C.x , TreeFadeBillboard_C.y , quality) ;
 		GrassDistance = GarnonoUtils.QualityToV3 ( GrassDistance_C ) ;
 		CameraDistance = GarnonoUtils.QualityToV3 ( CameraDistance_C ) ;
 		ObjectDistance = GarnonoUtils.QualityToV3 (ObjectDistance_C) ;
 		
 		Anisotropic = true ;
-		if(i < 0.5f)
+		if(quality < 0.5f)
 		{
 			Anisotropic = false ;
 		}
 		
-		foreach(Terrain item in allTerrain)
+		foreach(Terrain terrain in allTerrain)
 		{
-			item.heightmapPixelError = PixelError ;
-			item.basemapDistance = BaseMapDistance ;
-			item.treeDistance = TreeDistance ;
-			item.treeBillboardDistance = TreeBillboard ;
-			item.treeCrossFadeLength = TreeFadeBillboard ;
+			terrain.heightmapPixelError = PixelError ;
+			terrain.basemapDistance = BaseMapDistance ;
+			terrain.treeDistance = TreeDistance ;
+			terrain.treeBillboardDistance = TreeBillboard ;
+			terrain.treeCrossFadeLength = TreeFadeBillboard ;
 			
 			// Grass density is tied to the grass distance, so a zero distance also removes details
 			// entirely.
 			if(GrassDistance > 0 )
 			{
-			    item.detailObjectDensity = 0.4f ;
+			    terrain.detailObjectDensity = 0.4f ;
 			}
 			else
 			{
-			    item.detailObjectDensity = 0 ;
+			    terrain.detailObjectDensity = 0 ;
 			}
 			
-			item.detailObjectDistance = GrassDistance ;
+			terrain.detailObjectDistance = GrassDistance ;
 
 		}
 		
