@@ -36,11 +36,11 @@ public class GarageAnalytics : MonoBehaviour
 	public static void buyCarAfterMessage(int numberCar)
 	{
 		// Logs a one-based number, so index 0 appears as car 1.
-		int _numberCar = numberCar + 1;
+		int oneBasedNumber = numberCar + 1;
 		// stepAction counts actions taken after the message. JustExitGarage logs only while it is
 		// still 0.
 		stepAction +=1;
-		Debug.Log("Action After Garage Message Action Number Step " + stepAction + " Buy a new car Number " + _numberCar);
+		Debug.Log("Action After Garage Message Action Number Step " + stepAction + " Buy a new car Number " + oneBasedNumber);
 	}
 	
 	public static void buyCarAfterMessageIAP(int numberCar)
@@ -52,9 +52,9 @@ public class GarageAnalytics : MonoBehaviour
 
 	public static void ChangeColorAfterMessage(int numberCar)
 	{
-		int _numberCar = numberCar + 1;
+		int oneBasedNumber = numberCar + 1;
 		stepAction +=1;
-		Debug.Log("Action After Garage Message Action Number Step " + stepAction + " Change Color Car Number " + _numberCar);
+		Debug.Log("Action After Garage Message Action Number Step " + stepAction + " Change Color Car Number " + oneBasedNumber);
 	}
 
 	public static void JustExitGarage()
