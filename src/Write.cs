@@ -180,8 +180,8 @@ public class Write : MonoBehaviour
 	{
 		hasRadar = radar;
 		radarAlert = false;
-		// Mission type 24 enables the wrong-way warning for this label.
-		if (Config.currentMISSION.Type == 24)
+		// The race type enables the wrong-way warning for this label.
+		if (Config.currentMISSION.Type == Config.typeRace)
 		{
 			radarAlert = true;
 		}
@@ -405,17 +405,17 @@ public class Write : MonoBehaviour
 				string secondLine = string.Empty;
 				Color firstLineColor = Color.white;
 				Color secondLineColor = Color.white;
-				// Types 22 and 8 are handled inside the default branch. Any type that is not
-				// listed leaves both lines empty, so nothing is drawn.
+				// The parcours and follow-me types are handled inside the default branch. Any type that
+				// is not listed leaves both lines empty, so nothing is drawn.
 				switch (Config.currentMISSION.Type)
 				{
 				default:
 					switch (Config.currentMISSION.Type)
 					{
-					case 22:
+					case Config.typeParcours:
 						firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 						break;
-					case 8:
+					case Config.typeFollowMe:
 						// A currentScore of -1 means no distance yet, which shows dashes. After
 						// changeTextFin, only the final max distance is shown, in white.
 						if (!isFin && Config.currentScore != -1f)
@@ -450,7 +450,7 @@ public class Write : MonoBehaviour
 						break;
 					}
 					break;
-				case 5:
+				case Config.typeCheckpoint:
 					firstLine = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					// opt1 selects what the flag in currentScore refers to: 0 is the ring, 1 is
 					// grass, 2 is the border. Any other value leaves the second line empty.
@@ -491,7 +491,7 @@ public class Write : MonoBehaviour
 						}
 					}
 					break;
-				case 39:
+				case Config.typeDockerBoat:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 1");
 					// Here 0 in currentScore3 means upright.
 					if (Config.currentScore3 == 0f)
@@ -505,13 +505,13 @@ public class Write : MonoBehaviour
 						secondLine = FPLocalization.Instance.GetTS("correct_side_up") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
-				case 34:
+				case Config.typeRescueHeli:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					break;
-				case 38:
+				case Config.typeTempest:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					break;
-				case 35:
+				case Config.typeCanadair:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					if (Config.currentScore2 != 0f)
 					{
@@ -524,7 +524,7 @@ public class Write : MonoBehaviour
 						secondLine = FPLocalization.Instance.GetTS("above_fire") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
-				case 40:
+				case Config.typeNoEscapeRocket:
 					if (!NoEscapeRocket.single)
 					{
 						firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
@@ -534,19 +534,19 @@ public class Write : MonoBehaviour
 						firstLine = FPLocalization.Instance.GetTS("vehicles_destroyed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					}
 					break;
-				case 25:
+				case Config.typeNoEscape:
 					firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					break;
-				case 41:
+				case Config.typeNoEscapeMagnet:
 					firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 2");
 					break;
-				case 37:
+				case Config.typeWreck:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					break;
-				case 32:
+				case Config.typeRadar:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					break;
-				case 33:
+				case Config.typeTutorial:
 					// The star count appears only while currentScore3 is 1. Otherwise no score
 					// line is drawn.
 					if (Config.currentScore3 == 1f)
@@ -554,7 +554,7 @@ public class Write : MonoBehaviour
 						firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					}
 					break;
-				case 36:
+				case Config.typeTruck:
 					firstLine = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					if (Config.currentScore2 != 0f)
 					{
@@ -567,10 +567,10 @@ public class Write : MonoBehaviour
 						secondLine = FPLocalization.Instance.GetTS("backwards") + " : " + FPLocalization.Instance.GetTS("no");
 					}
 					break;
-				case 29:
+				case Config.typeDodge:
 					firstLine = FPLocalization.Instance.GetTS("gangsters_crashed") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 3");
 					break;
-				case 26:
+				case Config.typeDemolition:
 					firstLine = FPLocalization.Instance.GetTS("target_capture") + ": " + FPLocalization.Instance.NumberToLocalizedString(ChaseMission1.chasingProgress.ToString("f0")) + "%";
 					secondLine = FPLocalization.Instance.GetTS("time") + " : " + FPLocalization.Instance.NumberToLocalizedString(Config.winScore) + " " + FPLocalization.Instance.GetTS("sec");
 					if (ChaseMission1.isCHASING)
@@ -582,13 +582,13 @@ public class Write : MonoBehaviour
 						firstLineColor = Color.white;
 					}
 					break;
-				case 2:
+				case Config.typeParking:
 					firstLine = FPLocalization.Instance.GetTS("stars_collected") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 2");
 					break;
-				case 31:
+				case Config.typeRescue:
 					firstLine = "Arrest progression : " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore2 + "%");
 					break;
-				case 43:
+				case Config.typeEscortShip:
 					if (!isFin && Config.currentScore != -1f)
 					{
 						float distance = float.Parse(Config.winScore);
@@ -614,7 +614,7 @@ public class Write : MonoBehaviour
 						secondLine = FPLocalization.Instance.GetTS("max_distance") + " : -- " + FPLocalization.Instance.GetTS("m");
 					}
 					break;
-				case 19:
+				case Config.typeBirds:
 					if (Config.currentScore2 > 0f)
 					{
 						secondLine = "Distance : " + Config.currentScore2.ToString("F1");
@@ -628,14 +628,14 @@ public class Write : MonoBehaviour
 						firstLine = "Sheep hurt : " + Config.currentScore;
 					}
 					break;
-				case 30:
+				case Config.typeDemolitionCount:
 					firstLine = FPLocalization.Instance.GetTS("explode_things") + ": " + FPLocalization.Instance.NumberToLocalizedString(Config.currentScore.ToString() + " / 9");
 					break;
-				case 27:
+				case Config.typePedestrian:
 					firstLine = "Timeleft : " + Config.winScore + " sec";
 					secondLine = "Animals down : " + Config.currentScore;
 					break;
-				case 28:
+				case Config.typeSurvive:
 					firstLine = "Position : " + GarnonoUtils.NbToPos(Mathf.FloorToInt(Config.currentScore2));
 					break;
 				case 20:
