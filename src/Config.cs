@@ -49,7 +49,7 @@ public static class Config
 
 
     public static bool PauseBecauseInterstitial = false;
-    public static bool isInitailzed = false;
+    public static bool isInitialized = false;
     public static bool showIntro = true;
     public static bool comeFromOpengl = false;
 

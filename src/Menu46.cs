@@ -423,7 +423,7 @@ public class Menu46 : MonoBehaviour {
         chooseUI.SetActive(false);
         SelectUi("Menu");
     }
-    public static int mapNubmer;
+    public static int mapNumber;
     /// <summary>
     /// Starts async loading of "FreeFlight" plus the map number and holds activation until Play is
     /// pressed. The music position is saved first so OnEnable can resume from it.
@@ -431,7 +431,7 @@ public class Menu46 : MonoBehaviour {
     public void onClickLoading(int mapN){
         Startext.text = FPLocalization.Instance.GetTS("bonus_stars_tips") + " " + FPLocalization.Instance.NumberToLocalizedString(PlayerPrefs.GetInt("findstars" + mapN, 0).ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 10");
 
-        mapNubmer = mapN;
+        mapNumber = mapN;
 		audioClic.Play();
         SelectUi("Loading");
 		showAdmobNow=true;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Runs in each scene that has it. The isInitailzed block runs once per app run because Config
+/// Runs in each scene that has it. The isInitialized block runs once per app run because Config
 /// statics persist. The shared objects and the player spawn are checked on every load.
 /// </summary>
 public class StartUp : MonoBehaviour {
@@ -23,7 +23,7 @@ public class StartUp : MonoBehaviour {
 	{
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
 		
-		if (!Config.isInitailzed)
+		if (!Config.isInitialized)
 		{
 			if( !PlayerPrefs.HasKey("secfirstlaunch") )
 			{
@@ -189,7 +189,7 @@ public class StartUp : MonoBehaviour {
 			
 			Config.guiskin = Resources.Load ("MainGui") as GUISkin;
 			CosSinFast.InitTab ();
-			Config.isInitailzed = true;
+			Config.isInitialized = true;
 		}
 		
 		if (Config.DEBUG)

@@ -9,7 +9,7 @@ public class GarageTests : Play
 {
 	static CamGarage Garage(Action<CarInfo> heli2 = null)
 	{
-		if (!Config.isInitailzed) { Scenes.Start("Menu"); Host.Step(); }
+		if (!Config.isInitialized) { Scenes.Start("Menu"); Host.Step(); }
 		Scenes.Start("Garage");
 		heli2?.Invoke(Find<CarInfo>("Heli2"));
 		Host.Steps(3);
